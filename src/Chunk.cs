@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Crc32 = Force.Crc32;
 
 namespace Raldelio
 {

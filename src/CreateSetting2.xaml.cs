@@ -72,13 +72,13 @@ namespace Raldelio
         /// </summary>
         private void Click_Back(object sender, RoutedEventArgs e)
         {
-            var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.FullYesNo, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
+            var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.YESNO, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
             md.WindowTitle = "確認";
             md.ContentText = "戻ると編集内容は初期化されます それでも戻りますか？";
             md.OwnerWindow = System.Windows.Application.Current.MainWindow;
             md.Relative = true;
             var result = md.ShowDialog();
-            if (result == true && md.Result == DialogForWPF.WindowResult.Yes)
+            if (result == true && md.Result == DialogForWPF.WindowResult.RIGHT)
             {
                 /* 完全リセットし、カード作成退出時に使用する遷移先を変更する */
                 if (open_flag)
@@ -157,7 +157,7 @@ namespace Raldelio
                 return;
             }
 
-            var fd = new FileDialogController(DialogForWPF.FileDialogMode.Save, "カードを保存");
+            var fd = new FileDialogController(DialogForWPF.FileDialogMode.SaveFile, "カードを保存");
             fd.AddUsualPath(DialogForWPF.SpecialFolder.DesktopPath, DialogForWPF.SpecialFolder.DocmentsPath, DialogForWPF.SpecialFolder.PicturesPath);
             fd.AddExtensions(("png", ".png"));
 
@@ -182,13 +182,13 @@ namespace Raldelio
                     SettingDialog.ShowMessageDialog("エラー", string.Format("カードの保存に失敗しました", selectedPath));
                 }
 
-                var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.FullYesNo, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
+                var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.YESNO, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
                 md.WindowTitle = "確認";
                 md.ContentText = "タイトル画面に戻りますか？";
                 md.OwnerWindow = System.Windows.Application.Current.MainWindow;
                 md.Relative = true;
                 var result = md.ShowDialog();
-                if (result == true && md.Result == DialogForWPF.WindowResult.Yes)
+                if (result == true && md.Result == DialogForWPF.WindowResult.RIGHT)
                 {
                     // A new Title page is created rather than reusing an existing instance.
                     NavigationService.Navigate(new Title());

@@ -85,7 +85,7 @@ namespace Raldelio
         /// </summary>
         private void Click_Save(object sender, RoutedEventArgs e)
         {
-            FileDialogController dialog = new FileDialogController(DialogForWPF.FileDialogMode.SAVE, "カードを保存");
+            FileDialogController dialog = new FileDialogController(DialogForWPF.FileDialogMode.SaveFile, "カードを保存");
             dialog.AddUsualPath(DialogForWPF.SpecialFolder.DesktopPath, DialogForWPF.SpecialFolder.DocmentsPath, DialogForWPF.SpecialFolder.PicturesPath);
             dialog.AddExtensions(("png", ".png"));
             if (dialog.SelectPath())

@@ -43,10 +43,10 @@ namespace Raldelio
 
 
         /// <summary>
-        /// Stays typed as object so it can hold any card class. The pages cast it to BaseCard or
-        /// use dynamic.
+        /// Typed dynamic so it can hold any card class: the pages assign it to the card class they
+        /// edit, and SettingT1 sets members on it directly.
         /// </summary>
-        public static object card = new BaseCard();
+        public static dynamic card = new BaseCard();
         public static ForestList forests = new ForestList(true);
 
 

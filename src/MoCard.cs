@@ -511,7 +511,7 @@ namespace Raldelio
             int id = this.byte2ToInt(num1, num2);
             Tag t = null;
             string comstr = "SELECT * FROM "+ CardDataBase.JPNNodeTable[0]+ " WHERE "+ CardDataBase.JPNNodeTable[1]+"=" + id.ToString();
-            System.Data.SQLite.SQLiteDataReader cr = db.SQL(comstr);
+            System.Collections.Generic.IEnumerable<System.Data.SQLite.SQLiteDataReader> cr = db.SQL(comstr);
             foreach (System.Data.SQLite.SQLiteDataReader rdr in cr)
             {
                 // Only the first row is used, and the reader loop stops right after it.

@@ -324,7 +324,7 @@ namespace Raldelio
     /// <param name="e"></param>
     private void FileOpenButton_Click(object sender, RoutedEventArgs e)
     {
-      FileDialogController controller = new FileDialogController(FileDialogMode.Import, "画像ファイルを選択");
+      FileDialogController controller = new FileDialogController(FileDialogMode.OpenFile, "画像ファイルを選択");
       controller.AddUsualPath(new string[] { SpecialFolder.DesktopPath, SpecialFolder.PicturesPath });
       controller.AddExtensions(("png", ".png"), ("jpg", ".jpg"));
       bool flag = controller.SelectPath();
