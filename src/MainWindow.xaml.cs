@@ -69,6 +69,7 @@ namespace Raldelio
             FileDialogController.ReadData();
             SettingProgramPage.Read();
             Raldelio.Title.settingDefaultColor();
+            Navigate(new MyTop());
         }
 
         // 最大化ウインドウ状態でのドラッグ移動対策
