@@ -113,8 +113,8 @@ namespace Raldelio
             get { return super_tag1; }
             set
             {
-                // An Id of 0 means "none selected" and is stored as null. The chunk writer then
-                // turns that null back into 0. A null value throws here.
+                // An Id of 0 means "none selected" and is stored as null. The chunk writer reads
+                // the node slots, not these tags. A null value throws here.
                 if (value.Id == 0)
                 {
                     super_tag1 = null;
@@ -283,86 +283,86 @@ namespace Raldelio
             }
             //上属性1
             byte[] num1;
-            if (this.super_tag1 == null)
+            if (this.super_node1 == null)
             {
                 num1 = this.intTo2Byte(0);
             }
             else
             {
-                num1 = this.intTo2Byte(this.super_tag1.Id);
+                num1 = this.intTo2Byte(this.super_node1.Id);
             }
             data[6] = num1[0];
             data[7] = num1[1];
             //下属性1
             byte[] num2;
-            if (this.sub_tag1 == null)
+            if (this.sub_node1 == null)
             {
                 num2 = this.intTo2Byte(0);
             }
             else
             {
-                num2 = this.intTo2Byte(this.sub_tag1.Id);
+                num2 = this.intTo2Byte(this.sub_node1.Id);
             }
             data[8] = num2[0];
             data[9] = num2[1];
             //上属性2
             byte[] num3;
-            if (this.super_tag2 == null)
+            if (this.super_node2 == null)
             {
                 num3 = this.intTo2Byte(0);
             }
             else
             {
-                num3 = this.intTo2Byte(this.super_tag2.Id);
+                num3 = this.intTo2Byte(this.super_node2.Id);
             }
             data[10] = num3[0];
             data[11] = num3[1];
             //下属性2
             byte[] num4;
-            if (this.sub_tag2 == null)
+            if (this.sub_node2 == null)
             {
                 num4 = this.intTo2Byte(0);
             }
             else
             {
-                num4 = this.intTo2Byte(this.sub_tag2.Id);
+                num4 = this.intTo2Byte(this.sub_node2.Id);
             }
             data[12] = num4[0];
             data[13] = num4[1];
             //タイプ
-            if (this.super_tag1 != null && this.sub_tag1 != null)
+            if (this.super_node1 != null && this.sub_node1 != null)
             {
                 // Types 1, 2 and 3 are written as the pairs 02 03, 04 05 and 06 07. readChunkData
                 // matches these same pairs.
-                if (this.tag_type1 == 1)
+                if (this.tagtype1.Id == 1)
                 {
                     data[14] = 0x02;
                     data[15] = 0x03;
                 }
-                else if (this.tag_type1 == 2)
+                else if (this.tagtype1.Id == 2)
                 {
                     data[14] = 0x04;
                     data[15] = 0x05;
                 }
-                else if (this.tag_type1 == 3)
+                else if (this.tagtype1.Id == 3)
                 {
                     data[14] = 0x06;
                     data[15] = 0x07;
                 }
             }
-            if (this.super_tag2 != null && this.sub_tag2 != null)
+            if (this.super_node2 != null && this.sub_node2 != null)
             {
-                if (this.tag_type2 == 1)
+                if (this.tagtype2.Id == 1)
                 {
                     data[16] = 0x02;
                     data[17] = 0x03;
                 }
-                else if (this.tag_type2 == 2)
+                else if (this.tagtype2.Id == 2)
                 {
                     data[16] = 0x04;
                     data[17] = 0x05;
                 }
-                else if (this.tag_type2 == 3)
+                else if (this.tagtype2.Id == 3)
                 {
                     data[16] = 0x06;
                     data[17] = 0x07;
@@ -370,13 +370,13 @@ namespace Raldelio
             }
             //スキル
             byte[] num;
-            if (this.skill == null)
+            if (this.skill_data == null)
             {
                 num = this.intTo2Byte(0);
             }
             else
             {
-                num = this.intTo2Byte(this.skill.Id);
+                num = this.intTo2Byte(this.skill_data.Id);
             }
             data[18] = num[0];
             data[19] = num[1];
