@@ -71,6 +71,11 @@ namespace Raldelio
                     MainWindow.setting_t1 = new SettingT1("CHARA");
                     inlineFrame.Navigate(MainWindow.setting_t1);
                     break;
+                case 9:
+                    // The player card has no element to pick, so it gets no SettingT1 page.
+                    SettingName.Content = "自分";
+                    MainWindow.card = new MyCard();
+                    break;
                 default:
                     break;
             }
@@ -98,8 +103,8 @@ namespace Raldelio
         {
             if (page_num == 0)
             {
-                // Type 9 skips tag selection and goes straight to the editor. settingLabel has no
-                // case for 9, so MainWindow.card is whatever was set before.
+                // Type 9 skips tag selection and goes straight to the editor with the MyCard that
+                // settingLabel made.
                 if (page_type != 9)
                 {
                     // Only this branch advances page_num. The type 9 path leaves this page

@@ -33,6 +33,12 @@ namespace Raldelio
             MainWindow.setting2_base = new Setting2Base();
             MainWindow.setting2_trimming = new Setting2Trimming();
             MainWindow.setting2_createdby = new Setting2CreatedBy();
+            if (bc is MyCard)
+            {
+                // Only the player card has a name and effect typed by the user.
+                MainWindow.setting2_text = new Setting2Text();
+                TextMenu.Visibility = Visibility.Visible;
+            }
             MainWindow.setting2_image.Reset();
             inlineFrame2.Navigate(MainWindow.setting2_image);
             return this;
@@ -69,6 +75,12 @@ namespace Raldelio
         {
             MainWindow.setting2_trimming.Reset();
             inlineFrame2.Navigate(MainWindow.setting2_trimming);
+        }
+
+        private void Click_Text(object sender, RoutedEventArgs e)
+        {
+            MainWindow.setting2_text.Reset();
+            inlineFrame2.Navigate(MainWindow.setting2_text);
         }
 
         private void Click_CreatedBy(object sender, RoutedEventArgs e)
