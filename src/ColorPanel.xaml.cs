@@ -31,6 +31,7 @@ namespace Raldelio {
 
         public ColorPanel() {
             InitializeComponent();
+            setColor();
         }
 
         /// <summary>

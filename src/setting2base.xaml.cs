@@ -91,28 +91,29 @@ namespace Raldelio
                 var path = fdc.SelectedPaths[0];
                 try
                 {
-                    fn = path;
-                    bitmapimage = new BitmapImage();
-                    bitmapimage.BeginInit();
-                    bitmapimage.CacheOption = BitmapCacheOption.Default;
-                    bitmapimage.CreateOptions = BitmapCreateOptions.DelayCreation;
-                    bitmapimage.UriSource = new Uri(fn, UriKind.Absolute);
+                    BitmapImage bi = new BitmapImage();
+                    bi.BeginInit();
+                    bi.CacheOption = BitmapCacheOption.Default;
+                    bi.CreateOptions = BitmapCreateOptions.DelayCreation;
+                    bi.UriSource = new Uri(path, UriKind.Absolute);
 
                     // Rotation has to be set between BeginInit and EndInit; after EndInit a
                     // BitmapImage can no longer be changed.
-                    checkExif(ref bitmapimage, fn);
+                    checkExif(ref bi, path);
 
-                    bitmapimage.EndInit();
-                    height = bitmapimage.PixelHeight;
-                    width = bitmapimage.PixelWidth;
+                    bi.EndInit();
                     // The picture must cover the whole 744×1040 card. When it is smaller, the
-                    // method returns before the image control, the offsets and the flags change,
-                    // but the stored picture has already been replaced.
-                    if (width < 744 || height < 1040)
+                    // method returns before the stored picture, its size, the image control, the
+                    // offsets and the flags change.
+                    if (bi.PixelWidth < 744 || bi.PixelHeight < 1040)
                     {
                         SettingDialog.ShowMessageDialog("注意", "744×1040(pixel)より大きくなければいけません");
                         return;
                     }
+                    fn = path;
+                    bitmapimage = bi;
+                    height = bitmapimage.PixelHeight;
+                    width = bitmapimage.PixelWidth;
                     open_img.Source = bitmapimage;
                     // A newly loaded picture starts at the top-left corner and is marked changed,
                     // so the next update redraws the card with it.
@@ -246,7 +247,7 @@ namespace Raldelio
         /// </summary>
         private void Slide_Up(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_y - 1) >= 0)
+            if ( (trimming_y + 1) > 0)
             {
             }
             else
@@ -259,7 +260,7 @@ namespace Raldelio
 
         private void FrameSlide_Up(object sender, RoutedEventArgs e)
         {
-            if ((trimming_y2 - 1) >= 0)
+            if ((trimming_y2 + 1) > 0)
             {
             }
             else
@@ -272,7 +273,7 @@ namespace Raldelio
 
         private void Slide_Left(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_x - 1) >= 0)
+            if ( (trimming_x + 1) > 0)
             {
             }
             else
@@ -285,7 +286,7 @@ namespace Raldelio
 
         private void FrameSlide_Left(object sender, RoutedEventArgs e)
         {
-            if ((trimming_x2 - 1) >= 0)
+            if ((trimming_x2 + 1) > 0)
             {
             }
             else

@@ -471,6 +471,8 @@ namespace Raldelio
       int change_y = (int)(this.current_point.Y - this.mouse_point.Y);
       this.trimming_x += change_x;
       this.trimming_y += change_y;
+      this.center_x += change_x;
+      this.center_y += change_y;
       Canvas.SetLeft(this.open_image, this.trimming_x);
       Canvas.SetTop(this.open_image, this.trimming_y);
       this.mouse_point = this.current_point;
@@ -601,7 +603,7 @@ namespace Raldelio
       int height = this.OpenImg.PixelHeight;
       int width = this.OpenImg.PixelWidth;
       // The image is placed again around the stored centre so zooming keeps it in place. This
-      // relies on center_x and center_y being kept in step by the slide buttons.
+      // relies on center_x and center_y being kept in step by the slide buttons and the drag.
       this.trimming_y = this.center_y - (height / 2);
       this.trimming_x = this.center_x - (width / 2);
       this.open_image.Width = width;
