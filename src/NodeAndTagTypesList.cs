@@ -81,7 +81,7 @@ namespace Raldelio
             var in_node_and_tagtypes = new NodeAndTagTypes(node, tagtype);
 
             //前から調べる。
-            for (int s = 0; s < length - 1; s++)
+            for (int s = 0; s < length; s++)
             {
                 //現在注目している箇所挿入する用の比較カードが前(1)だったら
                 if (MojiHikaku.Hikaku(this.list[s].NodeSortStr, check_name) == 1)

@@ -103,9 +103,9 @@ namespace Raldelio
             var length = this.list.Count;
             var check_name = node.SortStr;
 
-            // Same rule as elsewhere: the last element is never compared, so ordering is only
-            // partial for lists of two or more.
-            for (int s = 0; s < length - 1; s++)
+            // Inserts before the first element that sorts after it, so the list stays in kana
+            // order.
+            for (int s = 0; s < length; s++)
             {
                 if (MojiHikaku.Hikaku(this.list[s].SortStr, check_name) == 1)
                 {

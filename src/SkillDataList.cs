@@ -101,20 +101,18 @@ namespace Raldelio
         {
             int c = list.Count;
             string s = skill_data.SortStr;
-            // Runs only to c-2, so a list of 0 or 1 items always appends. The item goes before
-            // index k only when Hikaku returns 1 for list[k] against s and 0 for s against
-            // list[k+1].
-            for(int k = 0;k<c-1;k++)
+            // The item goes before the first index k for which Hikaku returns 1 for list[k]
+            // against s.
+            for(int k = 0;k<c;k++)
             {
-                if(MojiHikaku.Hikaku(list[k].SortStr, s) == 1&&MojiHikaku.Hikaku(s, list[k+1].SortStr) == 0)
+                if(MojiHikaku.Hikaku(list[k].SortStr, s) == 1)
                 {
                     list.Insert(k, skill_data);
 
                     return;
                 }
             }
-            // Appends if no such pair is found, so the list is not guaranteed to stay in kana
-            // order.
+            // Appends if every element sorts before it, so the list stays in kana order.
             list.Add(skill_data);
         }
 

@@ -104,10 +104,10 @@ namespace Raldelio
         /// <param name="tree"></param>
         public void Insert(Tree tree)
         {
-            // Loop runs to c-2, so a list of 0 or 1 items always appends.
+            // An empty list always appends.
             int c = list.Count;
             string s = tree.SortStr;
-            for(int k = 0;k<c-1;k++)
+            for(int k = 0;k<c;k++)
             {
                 // Inserts before the first entry whose SortStr compares as 1 against s, or that is
                 // equal to it.
@@ -124,7 +124,7 @@ namespace Raldelio
                     return;
                 }
             }
-            // Reached when no earlier slot fits, so the last element is never compared.
+            // Reached when every element sorts before it.
             list.Add(tree);
         }
 
