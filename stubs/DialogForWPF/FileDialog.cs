@@ -97,7 +97,7 @@ namespace DialogForWPF
                 }
                 if (SelectedPaths.Count > 0)
                 {
-                    CurrentDirectory = mode == FileDialogMode.OpenFolders ? Path.GetDirectoryName(SelectedPaths[0]) : Path.GetDirectoryName(SelectedPaths[0]);
+                    CurrentDirectory = Path.GetDirectoryName(SelectedPaths[0]);
                 }
             }
             return result;
