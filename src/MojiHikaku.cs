@@ -12,6 +12,9 @@ namespace Raldelio
         /// </summary>
         public static int Hikaku(string a, string b)
         {
+            // カタカナ(ァ-ヶ)はひらがなに直して比べる
+            char toHiragana(char c) => (c >= '\u30A1' && c <= '\u30F6') ? (char)(c - 0x60) : c;
+
             int length = System.Math.Min(a.Length, b.Length);
             for (int i = 0; i < length; i++)
             {
@@ -27,12 +30,6 @@ namespace Raldelio
                 return -1;
             }
             return a.Length > b.Length ? 1 : 0;
-        }
-
-        // カタカナ(ァ-ヶ)はひらがなに直して比べる
-        private static char toHiragana(char c)
-        {
-            return (c >= '\u30A1' && c <= '\u30F6') ? (char)(c - 0x60) : c;
         }
     }
 }
