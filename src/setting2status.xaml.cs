@@ -61,6 +61,7 @@ namespace Raldelio
                 combo.Content = item;
                 FormCombo.Items.Add(combo);
             }
+            FormCombo.SelectedValue = mo.Form;
         }
 
         //フォームコンボ変更時のイベント
