@@ -25,7 +25,6 @@ namespace Raldelio
         {
             Forest forest = new Forest();
 
-            // This connection is never closed in this method.
             CardDataBase card_db = new CardDataBase();
 
             //産地IDから産地情報を抽出
@@ -34,6 +33,7 @@ namespace Raldelio
                 forest.DisplayStr = forest_read[CardDataBase.JPNForestTable[2]].ToString();
                 forest.SortStr = forest_read[CardDataBase.JPNForestTable[3]].ToString();
             }
+            card_db.Close();
 
             //最後にIDをセット
             forest.Id = Convert.ToInt32(id);

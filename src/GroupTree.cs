@@ -83,6 +83,7 @@ namespace Raldelio
                 r.DisplayStr = dr[JPNTreeTable[2]].ToString();
                 r.SortStr = dr[JPNTreeTable[3]].ToString();
             }
+            cdb.Close();
 
             // The id is parsed after the lookup, so a non-numeric id only throws here, after the
             // query has already run.

@@ -38,12 +38,12 @@ namespace Raldelio
 
         /// <summary>
         /// Runs the SQL text and yields the same reader object once per row. Callers must read each
-        /// row before asking for the next one. The reader is disposed once the enumeration finishes
-        /// or is abandoned.
+        /// row before asking for the next one. The command and the reader are disposed once the
+        /// enumeration finishes or is abandoned.
         /// </summary>
         public IEnumerable<SQLiteDataReader> SQL(string sql)
         {
-            var command = conn.CreateCommand();
+            using var command = conn.CreateCommand();
             command.CommandText = sql;
             using var reader = command.ExecuteReader();
             while (reader.Read())
@@ -58,7 +58,7 @@ namespace Raldelio
         public IEnumerable<SQLiteDataReader> GetAllData(ReadOnlyCollection<string> table)
         {
             string sql = "SELECT * FROM " + table[0];
-            var command = conn.CreateCommand();
+            using var command = conn.CreateCommand();
             command.CommandText = sql;
             using var reader = command.ExecuteReader();
             while (reader.Read())
@@ -74,7 +74,7 @@ namespace Raldelio
             // The table and column names come from the description and are spliced into the SQL
             // text.
             string sql = "SELECT * FROM " + table[0] + " WHERE " + table[column_num] + " = @data";
-            var command = conn.CreateCommand();
+            using var command = conn.CreateCommand();
             command.CommandText = sql;
             command.Parameters.AddWithValue("@data", data ?? string.Empty);
             using var reader = command.ExecuteReader();

@@ -73,6 +73,7 @@ namespace Raldelio
                 cn.DisplayStr = dr[CardDataBase.JPNNodeTable[2]].ToString();
                 cn.SortStr = dr[CardDataBase.JPNNodeTable[3]].ToString();
             }
+            cdb.Close();
 
             cn.Id = Convert.ToInt32(id);
             return cn;
@@ -192,6 +193,7 @@ namespace Raldelio
                     yield return t2;
                 }
             }
+            cdb.Close();
         }
 
         /// <summary>
@@ -216,6 +218,7 @@ namespace Raldelio
                     yield return t2;
                 }
             }
+            cdb.Close();
         }
 
         /// <summary>
@@ -239,6 +242,7 @@ namespace Raldelio
                     yield return t2;
                 }
             }
+            cdb.Close();
         }
 
         /// <summary>
@@ -764,7 +768,6 @@ namespace Raldelio
                           " WHERE " + Table[1] + " = '" + checknode_id + "'" +
                           " AND " + Table[3] + " = '" + tree_id + "'";
 
-                // These connections are never closed, one per tree.
                 var cdb = new CardDataBase();
                 foreach (var n in cdb.SQL(Sql))
                 {
@@ -774,6 +777,7 @@ namespace Raldelio
                     var node = Node.CreateForId(childnode_id, tree);
                     yield return node;
                 }
+                cdb.Close();
             }
         }
 

@@ -37,9 +37,9 @@ namespace Raldelio
                 var length = this.tagtypes.Count;
                 var check_name = this.node.SortStr;
 
-                // The loop runs to length - 1, so the last element is never compared; a type that
-                // sorts before only the last one is appended instead.
-                for (int s = 0; s < length - 1; s++)
+                // Every element is compared, so a type that sorts before only the last one goes
+                // in before it.
+                for (int s = 0; s < length; s++)
                 {
                     // Keeps tag types ordered by Id; an equal Id cannot arrive here because
                     // duplicates are rejected above.

@@ -61,6 +61,7 @@ namespace Raldelio
                 tree.DisplayStr=r[JPNTreeTable[2]].ToString();
                 tree.SortStr=r[JPNTreeTable[3]].ToString();
             }
+            cdb.Close();
 
             // Throws FormatException for a non-numeric id, after the database has already been
             // queried.

@@ -53,6 +53,7 @@ namespace Raldelio
                 tree.DisplayStr=r[JPNTreeTable[2]].ToString();
                 tree.SortStr=r[JPNTreeTable[3]].ToString();
             }
+            cdb.Close();
 
             // Throws FormatException for a non-numeric id.
             tree.Id=Convert.ToInt32(id);
@@ -67,15 +68,21 @@ namespace Raldelio
             string id_str=Id.ToString();
 
             // Column 1 matches the tree id and column 2 gives the node id.
-            foreach(SQLiteDataReader r in cdb.SimpleGetData(TreeNodeTable,1,id_str))
+            try
             {
-                //性質
-                Node node=Node.CreateForId(r[TreeNodeTable[2]].ToString(),this);
+                foreach(SQLiteDataReader r in cdb.SimpleGetData(TreeNodeTable,1,id_str))
+                {
+                    //性質
+                    Node node=Node.CreateForId(r[TreeNodeTable[2]].ToString(),this);
 
-                yield return node;
+                    yield return node;
+                }
             }
-            // Skipped if the enumeration is stopped early.
-            cdb.Close();
+            // Also runs if the enumeration is stopped early or a lookup throws.
+            finally
+            {
+                cdb.Close();
+            }
         }
 
         protected override IEnumerable<Forest> searchForests()
@@ -83,24 +90,30 @@ namespace Raldelio
             CardDataBase cdb=new CardDataBase();
             string id_str=Id.ToString();
             // Column 2 is the tree id and column 1 the forest id.
-            foreach(SQLiteDataReader r in cdb.SimpleGetData(ForestTreeTable,2,id_str))
+            try
             {
-                //性質
-                Forest forest=Forest.CreateForId(r[ForestTreeTable[1]].ToString());
-
-                //Forestリストを作る
-                ForestList forest_list=forest.getParentForests();
-
-                //自身もついかしてforestリストを確定させる
-                forest_list.Unshift(forest);
-
-                foreach(Forest fo in forest_list.Read())
+                foreach(SQLiteDataReader r in cdb.SimpleGetData(ForestTreeTable,2,id_str))
                 {
-                    //返す
-                    yield return fo;
+                    //性質
+                    Forest forest=Forest.CreateForId(r[ForestTreeTable[1]].ToString());
+
+                    //Forestリストを作る
+                    ForestList forest_list=forest.getParentForests();
+
+                    //自身もついかしてforestリストを確定させる
+                    forest_list.Unshift(forest);
+
+                    foreach(Forest fo in forest_list.Read())
+                    {
+                        //返す
+                        yield return fo;
+                    }
                 }
             }
-            cdb.Close();
+            finally
+            {
+                cdb.Close();
+            }
         }
 
         protected override IEnumerable<Tree> searchMyTypeParentTrees(Tree tree)

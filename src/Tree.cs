@@ -66,6 +66,7 @@ namespace Raldelio
                 tree.DisplayStr = r[JPNTreeTable[2]].ToString();
                 tree.SortStr = r[JPNTreeTable[3]].ToString();
             }
+            cdb.Close();
 
             // Throws FormatException for a non-numeric id; a missing row still gives a tree with
             // this id.
@@ -178,7 +179,8 @@ namespace Raldelio
 
         /// <summary>
         /// Breadth-first search over tree links, one level per pass of the while loop. The result
-        /// holds each id once, and the starting tree itself is never added.
+        /// holds each id once, and the starting tree itself is added only when a link leads back
+        /// to it.
         /// </summary>
         private TreeList getSearchTrees(int search_num)
         {
@@ -204,6 +206,9 @@ namespace Raldelio
                 //複製した木の断片ごとに
                 foreach(Tree tree in copy_t_list.Read())
                 {
+                    //見終えた木に加える
+                    old_t_list.Insert(tree);
+
                     IEnumerable<Tree> en;
 
                     //繰り返す親子タイプが0なら親木

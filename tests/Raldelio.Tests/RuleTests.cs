@@ -1,6 +1,8 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Raldelio.Tests
@@ -38,18 +40,49 @@ namespace Raldelio.Tests
             var trees = new TreeList();
             var nodes = new NodeList();
             var skills = new SkillDataList();
+            var tagged = new NodeAndTagTypesList();
             for (int i = 0; i < readings.Length; i++)
             {
                 forests.Insert(new Forest { Id = i + 1, SortStr = readings[i] });
                 trees.Insert(new Tree { Id = i + 1, SortStr = readings[i] });
                 nodes.Insert(new Node { Id = i + 1, SortStr = readings[i] });
                 skills.Insert(new SkillData { Id = i + 1, SortStr = readings[i] });
+                tagged.Insert(new Node { Id = i + 1, SortStr = readings[i] }, TagTypes.AB);
             }
             string[] sorted = { "あ", "い", "う" };
             Assert.Equal(sorted, forests.Read().Select(f => f.SortStr));
             Assert.Equal(sorted, trees.Read().Select(t => t.SortStr));
             Assert.Equal(sorted, nodes.Read().Select(n => n.SortStr));
             Assert.Equal(sorted, skills.Read().Select(s => s.SortStr));
+            Assert.Equal(sorted, tagged.Read().Select(nt => nt.NodeSortStr));
+
+            // A node's tag types are kept in Id order.
+            tagged.Insert(new Node { Id = 1, SortStr = "い" }, TagTypes.AA);
+            Assert.Equal(new[] { TagTypes.AA.Id, TagTypes.AB.Id }, tagged.Index(1).MyTagTypes.Select(t => t.Id));
+        }
+
+        [Fact]
+        public void TreeSearch_EndsOnACycleOfTreeLinks()
+        {
+            // Tree 1 is the parent of tree 2, and here tree 2 is the parent of tree 1 too.
+            TestDatabase.Create("INSERT INTO tree_tree_grouptype VALUES (2, 1, 1);");
+            var search = Task.Run(() => GroupTree.CreateForId("2").getParentTrees());
+            Assert.True(search.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(new[] { 1, 2 }, search.Result.Read().Select(t => t.Id).OrderBy(i => i));
+        }
+
+        [Fact]
+        public void Lookups_CloseTheirConnections()
+        {
+            Forest.CreateForId("1");
+            Tree.CreateForId("1");
+            GroupTree.CreateForId("1");
+            PedigreeTree.CreateForId("11");
+            TransitionTree.CreateForId("21");
+            Node.CreateForId("101").getChildNodesForGroupTree();
+            Node.CreateForId("111").getPedigreeTrees();
+            Node.CreateForId("121").getTransitionTrees();
+            Assert.Equal(0, TestDatabase.OpenFiles());
         }
 
         [Fact]

@@ -31,5 +31,16 @@ namespace Raldelio.Tests
             }
             CardDataBase.DBPath = path;
         }
+
+        /// <summary>How many handles this process holds open on the files of the test folder (Linux /proc).</summary>
+        public static int OpenFiles()
+        {
+            int count = 0;
+            foreach (FileSystemInfo fd in new DirectoryInfo("/proc/self/fd").GetFileSystemInfos())
+            {
+                if (fd.LinkTarget != null && fd.LinkTarget.StartsWith(Folder)) count++;
+            }
+            return count;
+        }
     }
 }
