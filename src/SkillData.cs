@@ -62,6 +62,7 @@ namespace Raldelio
                 skill_data.Cost=Convert.ToInt32(r[CardDataBase.SkillTable[3]].ToString());
                 break;
             }
+            cdb.Close();
 
             skill_data.Id=Convert.ToInt32(id);
 

@@ -81,6 +81,7 @@ namespace Raldelio.Tests
             TransitionTree.CreateForId("21");
             Node.CreateForId("101").getChildNodesForGroupTree();
             Node.CreateForId("111").getPedigreeTrees();
+            Node.CreateForId("111").getSkillDatas();
             Node.CreateForId("121").getTransitionTrees();
             Assert.Equal(0, TestDatabase.OpenFiles());
         }
