@@ -399,8 +399,10 @@ namespace Raldelio
 
         public void resetImage()
         {
-            // Fresh bitmaps replace the old ones, so CardImage and CardBase are separate objects
-            // again until the next draw.
+            // Fresh bitmaps replace the old ones, which are disposed, so CardImage and CardBase are
+            // separate objects again until the next draw.
+            CardImage.Dispose();
+            CardBase.Dispose();
             CardImage = new Bitmap(CARD_WIDTH, CARD_HEIGHT);
             CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT);
             CardTrimmingImage = new Bitmap(600, 400);
@@ -483,12 +485,13 @@ namespace Raldelio
 
         public ImageSource returnCreatedImageSource()
         {
-            // Same as the frame preview, plus the version and creator text.
+            // Same as the frame preview, plus the version and creator text, which is drawn on
+            // CardImage and so only once it is CardBase.
             fillBaseRGB();
             fillEdgeRGB();
             fillFrameRGB();
-            drawCreatedBy();
             CardImage = CardBase;
+            drawCreatedBy();
             IntPtr Hbitmap = CardImage.GetHbitmap();
             ImageSource wpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                     Hbitmap,
@@ -889,15 +892,15 @@ namespace Raldelio
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
             //フォント
-            Font font = createFont(font_name, font_size);
+            using Font font = createFont(font_name, font_size);
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;//X方向の中央
             sf.LineAlignment = StringAlignment.Center;//Y方向の中央
 
             RectangleF rect = new RectangleF(x1, y1, x2 - x1, y2 - y1);
 
-            SolidBrush sb = new SolidBrush(Color.FromArgb(TextColor[0], TextColor[1], TextColor[2]));
+            using SolidBrush sb = new SolidBrush(Color.FromArgb(TextColor[0], TextColor[1], TextColor[2]));
 
             g.DrawString(str, font, sb, rect, sf);
 
@@ -927,15 +930,16 @@ namespace Raldelio
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
 
-            System.Drawing.Drawing2D.GraphicsPath gpath = new System.Drawing.Drawing2D.GraphicsPath();
+            using System.Drawing.Drawing2D.GraphicsPath gpath = new System.Drawing.Drawing2D.GraphicsPath();
             RectangleF rec = new RectangleF(x1, y1, x2-x1, y2-y1);
+            using FontFamily family = new FontFamily(font_name);
             gpath.AddString(
                 str,
-                new FontFamily(font_name),
+                family,
                 (int)FontStyle.Regular,
                 size,
                 rec, 
@@ -949,16 +953,17 @@ namespace Raldelio
             // Outline pen width is a fifth of the scaled size: 54 / 5 = 10 px. It is drawn before
             // the fill so the fill covers the inner half of the stroke and the border only shows
             // outside the glyphs.
-            Pen pen = new Pen(
+            using Pen pen = new Pen(
                     fp, (int)(size / edge))
             {
                 LineJoin = System.Drawing.Drawing2D.LineJoin.Round
             };
 
             g.DrawPath(pen, gpath);
-            g.FillPath(new SolidBrush(ib), gpath);
+            using SolidBrush brush = new SolidBrush(ib);
+            g.FillPath(brush, gpath);
 
-            Font font = createFont(font_name, size);
+            using Font font = createFont(font_name, size);
             g.Dispose();
         }
 
@@ -982,15 +987,15 @@ namespace Raldelio
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
             //フォント
-            Font font = createFont(font_name, font_size);
+            using Font font = createFont(font_name, font_size);
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Near;//X方向の左
             sf.LineAlignment = StringAlignment.Near;//Y方向の上
 
             RectangleF rect = new RectangleF(x1, y1, x2 - x1, y2 - y1);
 
-            SolidBrush sb = new SolidBrush(Color.FromArgb(TextColor[0], TextColor[1], TextColor[2]));
+            using SolidBrush sb = new SolidBrush(Color.FromArgb(TextColor[0], TextColor[1], TextColor[2]));
 
             g.DrawString(str, font, sb, rect, sf);
 
@@ -1020,15 +1025,16 @@ namespace Raldelio
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Near;
             sf.LineAlignment = StringAlignment.Center;
 
-            System.Drawing.Drawing2D.GraphicsPath gpath = new System.Drawing.Drawing2D.GraphicsPath();
+            using System.Drawing.Drawing2D.GraphicsPath gpath = new System.Drawing.Drawing2D.GraphicsPath();
             RectangleF rec = new RectangleF(x1, y1, x2 - x1, y2 - y1);
+            using FontFamily family = new FontFamily(font_name);
             gpath.AddString(
                 str,
-                new FontFamily(font_name),
+                family,
                 (int)FontStyle.Regular,
                 size,
                 rec,
@@ -1041,16 +1047,17 @@ namespace Raldelio
 
             // Same outline rule as drawFuchiMojiCenter: stroke first, fill second, pen width size
             // / 5.
-            Pen pen = new Pen(
+            using Pen pen = new Pen(
                     fp, (int)(size / edge))
             {
                 LineJoin = System.Drawing.Drawing2D.LineJoin.Round
             };
 
             g.DrawPath(pen, gpath);
-            g.FillPath(new SolidBrush(ib), gpath);
+            using SolidBrush brush = new SolidBrush(ib);
+            g.FillPath(brush, gpath);
 
-            Font font = createFont(font_name, size);
+            using Font font = createFont(font_name, size);
             g.Dispose();
         }
         /// <summary>
@@ -1077,12 +1084,12 @@ namespace Raldelio
             graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
             //フォント
-            Font font = createFont(font_name, font_size);
+            using Font font = createFont(font_name, font_size);
 
             //文字列描画の色
-            SolidBrush sb = new SolidBrush(Color.FromArgb(r,g,b));
+            using SolidBrush sb = new SolidBrush(Color.FromArgb(r,g,b));
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             // Right alignment puts the version text against x 190, directly left of the creator
             // text that starts there.
             sf.Alignment = StringAlignment.Far;//X方向の右
@@ -1209,6 +1216,7 @@ namespace Raldelio
 
             //cloneメソッドで指定した位置とサイズを切り取る
             Bitmap cloneBitmap = image.Clone(cloneRect, image.PixelFormat);
+            image.Dispose();
 
             //反映する
             CardTrimmingImage = cloneBitmap;

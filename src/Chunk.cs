@@ -13,7 +13,7 @@ namespace Raldelio
         /// </summary>
         public static byte[] Read(string image_path)
         {
-            FileStream fs = new FileStream(image_path, FileMode.Open, FileAccess.ReadWrite);
+            FileStream fs = new FileStream(image_path, FileMode.Open, FileAccess.Read);
             byte[] b = new byte[fs.Length];
             fs.Read(b, 0, b.Length);
             fs.Close();

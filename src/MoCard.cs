@@ -512,13 +512,19 @@ namespace Raldelio
             Tag t = null;
             string comstr = "SELECT * FROM "+ CardDataBase.JPNNodeTable[0]+ " WHERE "+ CardDataBase.JPNNodeTable[1]+"=" + id.ToString();
             System.Collections.Generic.IEnumerable<System.Data.SQLite.SQLiteDataReader> cr = db.SQL(comstr);
-            foreach (System.Data.SQLite.SQLiteDataReader rdr in cr)
+            try
             {
-                // Only the first row is used, and the reader loop stops right after it.
-                t = new Tag(Convert.ToInt32(rdr[CardDataBase.JPNNodeTable[1]]), rdr[CardDataBase.JPNNodeTable[2]].ToString(), rdr[CardDataBase.JPNNodeTable[3]].ToString(), false);
-                break;
+                foreach (System.Data.SQLite.SQLiteDataReader rdr in cr)
+                {
+                    // Only the first row is used, and the reader loop stops right after it.
+                    t = new Tag(Convert.ToInt32(rdr[CardDataBase.JPNNodeTable[1]]), rdr[CardDataBase.JPNNodeTable[2]].ToString(), rdr[CardDataBase.JPNNodeTable[3]].ToString(), false);
+                    break;
+                }
             }
-            db.Close();
+            finally
+            {
+                db.Close();
+            }
             return t;
         }
         private Charasteristic getChunkSkill(byte num1, byte num2)

@@ -94,10 +94,10 @@ namespace Raldelio
             fillBaseRGB();
             fillEdgeRGB();
             fillFrameRGB();
+            this.CardImage = CardBase;
             drawPartitionLine();
             drawName();
             drawText();
-            this.CardImage = CardBase;
             IntPtr hbm = this.CardImage.GetHbitmap();
             System.Windows.Media.Imaging.BitmapSource source =
                 System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(

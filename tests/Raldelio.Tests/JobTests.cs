@@ -88,6 +88,7 @@ namespace Raldelio.Tests
             var read = new MoCard();
             read.readChunkData(chunk);
             Assert.Equal(MoCard.LEVEL2, read.Form);
+            Assert.Equal(new[] { 101, 103, 111, 112 }, new[] { read.SuperTag1.Id, read.SubTag1.Id, read.SuperTag2.Id, read.SubTag2.Id });
             Assert.Equal(3000, read.MaximumPoint);
             Assert.Equal(new[] { 700, 0, 0, 0 }, read.attack);
             Assert.Equal(new[] { 0, 0, 0, 40 }, read.difence);
