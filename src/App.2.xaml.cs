@@ -29,6 +29,7 @@ namespace Raldelio
         MessageBox.Show("Raldelioはすでに起動しています。", "注意", MessageBoxButton.OK,
         MessageBoxImage.Information);
         Application.Current.Shutdown();
+        return;
       }
 
       var appSetting = ConfigurationManager.AppSettings;
