@@ -242,6 +242,9 @@ namespace Raldelio
             Label superlabel, Label sublabel, Label super)
         {
             BaseData basedata = (BaseData)subcombo.SelectedItem;
+            // An empty sub combo (a slot with no super node) has nothing to pick; the slot is left
+            // as it is.
+            if (basedata == null) return;
 
             TagType tagtype = (TagType)selectcombo.SelectedValue;
             // For any type other than Inclusion2, the chosen entry becomes the sub node; types
@@ -337,8 +340,8 @@ namespace Raldelio
             mo.TagType1 = tagtype;
             
             // Changing the tag type rebuilds the sub list and resets this slot's sub node to the
-            // placeholder.
-            setSubTag1();
+            // placeholder; a slot with no super node is left alone, as in setSuperTag.
+            if (mo.SuperNode1 != null) setSubTag1();
         }
         private void Select2Combo_DropDownClosed(object sender, EventArgs e)
         {
@@ -346,7 +349,7 @@ namespace Raldelio
             selectComboChangeText(tagtype, Super2Label, Sub2Label);
             mo.TagType2 = tagtype;
             
-            setSubTag2();
+            if (mo.SuperNode2 != null) setSubTag2();
         }
         void selectComboChangeText(TagType tagtype, Label super_label, Label sub_label) 
         { 
