@@ -191,7 +191,9 @@ namespace Raldelio
                 TagTypes.Inclusion2.CheckTagType(tagtype) ||
                 TagTypes.Gaikouteki.CheckTagType(tagtype) ||
                 TagTypes.PareChil.CheckTagType(tagtype) ||
-                TagTypes.ChilPare.CheckTagType(tagtype))
+                TagTypes.ChilPare.CheckTagType(tagtype) ||
+                TagTypes.Transition1.CheckTagType(tagtype) ||
+                TagTypes.Transition2.CheckTagType(tagtype))
             {
                 tagtype_combo.Foreground = select_brush;
                 sub_combo.Foreground = select_brush;
