@@ -76,9 +76,11 @@ namespace Raldelio
             // values are not recalculated here.
             calculationRemainingPoint();
 
-            // The budget shown to the boxes is not rebuilt here, so their lists keep the old
-            // level's limit until Reset runs.
+            // The boxes' lists are rebuilt for the new level's budget and their values put back; a
+            // value the new list lacks leaves its box empty.
             combo_point = maximum_point - skill_point;
+            Reset();
+            setComboIndex();
 
             //total_pointがcombo_pointを超えていたら赤
             if (total_point > combo_point)
@@ -92,10 +94,11 @@ namespace Raldelio
 
             setPointContent();
 
-            bool status_flag = true;
+            // setStatus checks the boxes as a box change does (all filled, in order, within the
+            // budget), so a level change gives the same status.
+            setStatus();
+            bool status_flag = mo.CardStatus;
 
-            // Only the budget is checked here; an out-of-order pair set earlier is not rechecked,
-            // so a level change alone can mark an out-of-order card valid.
             if (remaining_point < 0)
             {
                 status_flag = false;
