@@ -257,6 +257,8 @@ namespace Raldelio
     /// </summary>
     private unsafe void FillFrame(Bitmap card_base)
     {
+      // The copy made by the last render is released before it is replaced.
+      this.ImgBit?.Dispose();
       this.ImgBit = BitmapImageConvertionBitmap(this.OpenImg);
 
       int height = this.ImgBit.Height;
@@ -331,6 +333,9 @@ namespace Raldelio
       if (flag)
       {
         string path = controller.SelectedPaths[0];
+        // A file that cannot be opened puts back the image and path loaded before.
+        BitmapImage old_img = this.OpenImg;
+        string old_name = this.file_name;
         try
         {
           // Rotation can only be set between BeginInit and EndInit, so checkExif has to run at
@@ -365,6 +370,9 @@ namespace Raldelio
         }
         catch
         {
+          this.OpenImg = old_img;
+          this.file_name = old_name;
+          this.open_image.Source = old_img;
           SettingDialog.ShowMessageDialog("エラー", "ファイルを開けませんでした");
         }
       }
@@ -377,7 +385,7 @@ namespace Raldelio
     private void checkExif(ref BitmapImage bi)
     {
       string path = this.file_name;
-      FileStream stream = File.OpenRead(path);
+      using FileStream stream = File.OpenRead(path);
       BitmapMetadata bitmapMetadata = BitmapFrame.Create(stream).Metadata as BitmapMetadata;
       // The stream is only read for its metadata here. The image itself is decoded from UriSource.
       stream.Position = 0;
@@ -424,7 +432,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bitmapImage));
         enc.Save(outStream);
-        System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
@@ -764,7 +772,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bmp));
         enc.Save(outStream);
-        System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
