@@ -145,7 +145,7 @@ namespace Raldelio
         /// </summary>
         private void checkExif(ref BitmapImage bi,string fn)
         {
-            FileStream stream = File.OpenRead(fn);
+            using FileStream stream = File.OpenRead(fn);
             var decoder = BitmapFrame.Create(stream);
             var metadata = decoder.Metadata as BitmapMetadata;
             // Rewinding lets the same stream be read again from the start.
@@ -390,6 +390,8 @@ namespace Raldelio
         /// </summary>
         private unsafe void FillFrame(BitmapImage bitmap_i, Bitmap card_base, int tr_x, int tr_y)
         {
+            // The copy made by the last render is released before it is replaced.
+            ImgBit?.Dispose();
             ImgBit = BitmapImageConvertionBitmap(bitmap_i);
 
             int i_height = 1040;
@@ -449,7 +451,8 @@ namespace Raldelio
                 encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 encoder.Save(stream);
 
-                return new System.Drawing.Bitmap(new System.Drawing.Bitmap(stream));
+                using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
+                return new System.Drawing.Bitmap(bitmap);
             }
         }
 
