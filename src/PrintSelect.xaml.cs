@@ -248,7 +248,7 @@ namespace Raldelio {
                 int twice = padding + (i < 3 ? 0 :
                             i < 6 ? card_movey :
                             card_movey * 2);
-                System.Drawing.Image img = System.Drawing.Image.FromFile(prints_list[i]);
+                using System.Drawing.Image img = System.Drawing.Image.FromFile(prints_list[i]);
                 e.Graphics.DrawImage(img, once, twice, card_width, card_height);
             }
             // With exactly nine left, the trim empties the list and this check ends the job
@@ -295,11 +295,14 @@ namespace Raldelio {
             if (fc.SelectPath()) {
                 wait_pdf = true;
                 ProgBoder.Visibility = Visibility.Visible;
+                // The rows are copied here on the UI thread, so edits to the grid during the job do
+                // not reach the worker.
+                List<PrintCardData> datas = _datas.ToList();
                 try {
                     await Task.Run(() => {
-                        // The worker reads the checked list _datas directly and writes
-                        // prints_list, so it depends on wait_pdf blocking ClickPrint meanwhile.
-                        CreatePDFSharp(fc.SelectedPaths[0]);
+                        // The worker reads the copied rows and writes prints_list, so it depends
+                        // on wait_pdf blocking ClickPrint meanwhile.
+                        CreatePDFSharp(fc.SelectedPaths[0], datas);
                     });
                     ProgBoder.Visibility = Visibility.Hidden;
                     SettingDialog.ShowMessageDialog("通知", $"\"{fc.SelectedPaths[0]}\"にPDFが保存されました");
@@ -316,10 +319,10 @@ namespace Raldelio {
         /// Runs on a worker thread. It builds the list the same way as ClickPrint and uses the same
         /// 3x3 layout, in millimetres converted to points.
         /// </summary>
-        private void CreatePDFSharp(string file_path) {
+        private void CreatePDFSharp(string file_path, List<PrintCardData> datas) {
             // リストを初期化
             prints_list.Clear();
-            foreach (PrintCardData data in _datas) {
+            foreach (PrintCardData data in datas) {
                 for (int i = 0; i < data.Num; i++) {
                     prints_list.Add(data.Pass);
                 }
