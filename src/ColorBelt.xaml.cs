@@ -10,12 +10,13 @@ namespace Raldelio {
     /// </summary>
     public partial class ColorBelt {
         /// <summary>
-        /// Registered with ColorPickerButton as its owner type, under the name BeltText; the setter
-        /// also copies the value into the label, which a binding or style that sets the property
-        /// directly would bypass.
+        /// Registered with ColorBelt as its owner type, under the name BeltText; the change callback
+        /// copies the value into the label, so a binding or style that sets the property directly
+        /// shows it too.
         /// </summary>
         public static readonly DependencyProperty MyTextProperty = DependencyProperty.Register(
-        nameof(BeltText), typeof(string), typeof(ColorPickerButton), new PropertyMetadata(string.Empty));
+        nameof(BeltText), typeof(string), typeof(ColorBelt), new PropertyMetadata(string.Empty,
+        (d, e) => ((ColorBelt)d).BeltName.Content = e.NewValue));
         public string BeltText {
             get { return (string)GetValue(MyTextProperty); }
             set {
