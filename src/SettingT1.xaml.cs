@@ -175,13 +175,17 @@ namespace Raldelio
             selectstr += ", " + CardDataBase.JPNNodeTable[3];
             selectstr += " FROM " +CardDataBase.JPNNodeTable[0];
             selectstr += " WHERE " +CardDataBase.JPNNodeTable[1] + " = " + id.ToString();
+            Tag tag = null;
             foreach(SQLiteDataReader rdr in cdb.SQL(selectstr))
             {
                 string nodestr = rdr[CardDataBase.JPNNodeTable[2]].ToString();
                 if(hook) nodestr += "?";
-                return new Tag(id, nodestr, rdr[CardDataBase.JPNNodeTable[3]].ToString(), hook);
+                tag = new Tag(id, nodestr, rdr[CardDataBase.JPNNodeTable[3]].ToString(), hook);
+                break;
             }
-            return null;
+            // The connection is closed on both the found and the not-found path.
+            cdb.Close();
+            return tag;
         }
 
         // 条件に一致する設定をコレクションに追加する
