@@ -138,9 +138,11 @@ namespace Raldelio
             NodeList newNodes2 = newNodes.Clone();
 
             // An earlier choice is put back at index 1 and selected, so refiltering keeps it even
-            // if it no longer matches.
+            // if it no longer matches; a matching entry with its id is taken out first, so it is
+            // not listed twice.
             if (mo.SuperNode1.Id != 0)
             {
+                newNodes1.Remove(newNodes1.Self.Find(n => n.Id == mo.SuperNode1.Id));
                 newNodes1.Insert(1, MainWindow.card.SuperNode1);
                 NodeCombo1.ItemsSource = newNodes1.Self;
                 NodeCombo1.SelectedIndex = 1;
@@ -153,6 +155,7 @@ namespace Raldelio
 
             if (mo.SuperNode2.Id != 0)
             {
+                newNodes2.Remove(newNodes2.Self.Find(n => n.Id == mo.SuperNode2.Id));
                 newNodes2.Insert(1, MainWindow.card.SuperNode2);
                 NodeCombo2.ItemsSource = newNodes2.Self;
                 NodeCombo2.SelectedIndex = 1;
