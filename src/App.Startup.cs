@@ -1,6 +1,3 @@
-using System.Configuration;
-using System.Windows;
-
 namespace Raldelio
 {
   using System.Configuration;
@@ -36,14 +33,14 @@ namespace Raldelio
       var temp = appSetting["TempFolderPath"];
       if (Directory.Exists(temp))
       {
-        System.IO.DirectoryInfo info = new DirectoryInfo(temp);
+        DirectoryInfo info = new DirectoryInfo(temp);
         // Only files at the top level of the temp folder are removed; a file that cannot be
         // deleted is skipped so startup goes on.
-        foreach (var files in info.GetFiles())
+        foreach (var file in info.GetFiles())
         {
           try
           {
-            files.Delete();
+            file.Delete();
           }
           catch { continue; }
         }
