@@ -282,53 +282,53 @@ namespace Raldelio
                 data[3] = 0x03;
             }
             //上属性1
-            byte[] num1;
+            byte[] super_node1_bytes;
             if (this.super_node1 == null)
             {
-                num1 = this.intTo2Byte(0);
+                super_node1_bytes = this.intTo2Byte(0);
             }
             else
             {
-                num1 = this.intTo2Byte(this.super_node1.Id);
+                super_node1_bytes = this.intTo2Byte(this.super_node1.Id);
             }
-            data[6] = num1[0];
-            data[7] = num1[1];
+            data[6] = super_node1_bytes[0];
+            data[7] = super_node1_bytes[1];
             //下属性1
-            byte[] num2;
+            byte[] sub_node1_bytes;
             if (this.sub_node1 == null)
             {
-                num2 = this.intTo2Byte(0);
+                sub_node1_bytes = this.intTo2Byte(0);
             }
             else
             {
-                num2 = this.intTo2Byte(this.sub_node1.Id);
+                sub_node1_bytes = this.intTo2Byte(this.sub_node1.Id);
             }
-            data[8] = num2[0];
-            data[9] = num2[1];
+            data[8] = sub_node1_bytes[0];
+            data[9] = sub_node1_bytes[1];
             //上属性2
-            byte[] num3;
+            byte[] super_node2_bytes;
             if (this.super_node2 == null)
             {
-                num3 = this.intTo2Byte(0);
+                super_node2_bytes = this.intTo2Byte(0);
             }
             else
             {
-                num3 = this.intTo2Byte(this.super_node2.Id);
+                super_node2_bytes = this.intTo2Byte(this.super_node2.Id);
             }
-            data[10] = num3[0];
-            data[11] = num3[1];
+            data[10] = super_node2_bytes[0];
+            data[11] = super_node2_bytes[1];
             //下属性2
-            byte[] num4;
+            byte[] sub_node2_bytes;
             if (this.sub_node2 == null)
             {
-                num4 = this.intTo2Byte(0);
+                sub_node2_bytes = this.intTo2Byte(0);
             }
             else
             {
-                num4 = this.intTo2Byte(this.sub_node2.Id);
+                sub_node2_bytes = this.intTo2Byte(this.sub_node2.Id);
             }
-            data[12] = num4[0];
-            data[13] = num4[1];
+            data[12] = sub_node2_bytes[0];
+            data[13] = sub_node2_bytes[1];
             //タイプ
             if (this.super_node1 != null && this.sub_node1 != null)
             {
@@ -369,43 +369,43 @@ namespace Raldelio
                 }
             }
             //スキル
-            byte[] num;
+            byte[] skill_bytes;
             if (this.skill_data == null)
             {
-                num = this.intTo2Byte(0);
+                skill_bytes = this.intTo2Byte(0);
             }
             else
             {
-                num = this.intTo2Byte(this.skill_data.Id);
+                skill_bytes = this.intTo2Byte(this.skill_data.Id);
             }
-            data[18] = num[0];
-            data[19] = num[1];
+            data[18] = skill_bytes[0];
+            data[19] = skill_bytes[1];
             //攻撃力（能動力）
-            byte[] num5 = this.intTo2Byte(this.attack[0]);
-            byte[] num6 = this.intTo2Byte(this.attack[1]);
-            byte[] num7 = this.intTo2Byte(this.attack[2]);
-            byte[] num8 = this.intTo2Byte(this.attack[3]);
-            data[20] = num5[0];
-            data[21] = num5[1];
-            data[22] = num6[0];
-            data[23] = num6[1];
-            data[24] = num7[0];
-            data[25] = num7[1];
-            data[26] = num8[0];
-            data[27] = num8[1];
+            byte[] attack0_bytes = this.intTo2Byte(this.attack[0]);
+            byte[] attack1_bytes = this.intTo2Byte(this.attack[1]);
+            byte[] attack2_bytes = this.intTo2Byte(this.attack[2]);
+            byte[] attack3_bytes = this.intTo2Byte(this.attack[3]);
+            data[20] = attack0_bytes[0];
+            data[21] = attack0_bytes[1];
+            data[22] = attack1_bytes[0];
+            data[23] = attack1_bytes[1];
+            data[24] = attack2_bytes[0];
+            data[25] = attack2_bytes[1];
+            data[26] = attack3_bytes[0];
+            data[27] = attack3_bytes[1];
             //防御力（受動力）
-            byte[] num9 = this.intTo2Byte(this.difence[0]);
-            byte[] num10= this.intTo2Byte(this.difence[1]);
-            byte[] num11 = this.intTo2Byte(this.difence[2]);
-            byte[] num12 = this.intTo2Byte(this.difence[3]);
-            data[28] = num9[0];
-            data[29] = num9[1];
-            data[30] = num10[0];
-            data[31] = num10[1];
-            data[32] = num11[0];
-            data[33] = num11[1];
-            data[34] = num12[0];
-            data[35] = num12[1];
+            byte[] difence0_bytes = this.intTo2Byte(this.difence[0]);
+            byte[] difence1_bytes= this.intTo2Byte(this.difence[1]);
+            byte[] difence2_bytes = this.intTo2Byte(this.difence[2]);
+            byte[] difence3_bytes = this.intTo2Byte(this.difence[3]);
+            data[28] = difence0_bytes[0];
+            data[29] = difence0_bytes[1];
+            data[30] = difence1_bytes[0];
+            data[31] = difence1_bytes[1];
+            data[32] = difence2_bytes[0];
+            data[33] = difence2_bytes[1];
+            data[34] = difence3_bytes[0];
+            data[35] = difence3_bytes[1];
         }
         /// <summary>
         /// Every offset is shifted by 8, so data here must be the chunk with an eight-byte prefix
