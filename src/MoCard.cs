@@ -439,38 +439,38 @@ namespace Raldelio
             //上属性2
             this.super_tag2 = this.getChunkTag(data[inc(10)], data[inc(11)]);
             //タイプ
-            int tag_type1 = data[inc(14)];
-            int tag_type2 = data[inc(15)];
-            int tag_type3 = data[inc(16)];
-            int tag_type4 = data[inc(17)];
+            int type1_byte0 = data[inc(14)];
+            int type1_byte1 = data[inc(15)];
+            int type2_byte0 = data[inc(16)];
+            int type2_byte1 = data[inc(17)];
             // A sub tag is read only when its type pair is valid. Otherwise sub_tag1 and tag_type1
             // keep their earlier values.
-            if (tag_type1==0x02&&tag_type2==0x03)
+            if (type1_byte0==0x02&&type1_byte1==0x03)
             {
                 this.tag_type1 = 1;
                 this.sub_tag1 = this.getChunkTag(data[inc(8)], data[inc(9)]);
             }
-            else if (tag_type1 == 0x04 && tag_type2 == 0x05)
+            else if (type1_byte0 == 0x04 && type1_byte1 == 0x05)
             {
                 this.tag_type1 = 2;
                 this.sub_tag1 = this.getChunkTag(data[inc(8)], data[inc(9)]);
             }
-            else if(tag_type1==0x06&&tag_type2==0x07)
+            else if(type1_byte0==0x06&&type1_byte1==0x07)
             {
                 this.tag_type1 = 3;
                 this.sub_tag1 = this.getChunkTag(data[inc(8)], data[inc(9)]);
             }
-                if (tag_type3 == 0x02 && tag_type4 == 0x03)
+                if (type2_byte0 == 0x02 && type2_byte1 == 0x03)
                 {
                     this.tag_type2 = 1;
                 this.sub_tag2 = this.getChunkTag(data[inc(12)], data[inc(13)]);
             }
-                else if (tag_type3 == 0x04 && tag_type4 == 0x05)
+                else if (type2_byte0 == 0x04 && type2_byte1 == 0x05)
                 {
                     this.tag_type2 = 2;
                 this.sub_tag2 = this.getChunkTag(data[inc(12)], data[inc(13)]);
             }
-                else if (tag_type3 == 0x06 && tag_type4 == 0x07)
+                else if (type2_byte0 == 0x06 && type2_byte1 == 0x07)
                 {
                     this.tag_type2 = 3;
                 this.sub_tag2 = this.getChunkTag(data[inc(12)], data[inc(13)]);
