@@ -564,7 +564,7 @@ namespace Raldelio
         /// splits into three columns: super name, bracketed type, sub name. Without one, the super
         /// name spans the whole row.
         /// </summary>
-        private void drawNode(Node super_node,BaseData sub_tag,TagType tag_type,int x1,int x2,int x3,int x4,int y1, int height)
+        private void drawNode(Node super_node,BaseData sub_node,TagType tag_type,int x1,int x2,int x3,int x4,int y1, int height)
         {
             if ((super_node != null) && (super_node.Id != 0))
             {
@@ -579,11 +579,11 @@ namespace Raldelio
                     }
                 }
                 tstr = "[" + tstr + "]";
-                if ((sub_tag != null) && (sub_tag.Id != 0))
+                if ((sub_node != null) && (sub_node.Id != 0))
                 {
                     this.drawFuchiMojiCenter(super_node.DisplayStr, x1, y1, x2, y1 + height, "ＭＳ ゴシック", this.tagsFontSize(super_node.DisplayStr.Count()));
                     this.drawFuchiMojiCenter(tstr, x2, y1, x3, y1 + height, "Arial", 30);
-                    this.drawFuchiMojiCenter(sub_tag.DisplayStr, x3, y1, x4, y1 + height, "ＭＳ ゴシック", this.tagsFontSize(sub_tag.DisplayStr.Count()));
+                    this.drawFuchiMojiCenter(sub_node.DisplayStr, x3, y1, x4, y1 + height, "ＭＳ ゴシック", this.tagsFontSize(sub_node.DisplayStr.Count()));
                 }
                 else
                 {
