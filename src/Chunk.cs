@@ -42,11 +42,11 @@ namespace Raldelio
         {
             int data_length = data.Length;
             byte[] bReturn = new byte[8 + data_length + 4];
-            byte[] chanksum = new byte[4 + data.Length];
+            byte[] crc_input = new byte[4 + data.Length];
 
             int pos = 0;
 
-            byte[] b_cunktype = new byte[] { 0x7a, 0x69, 0x4d, 0x41 };
+            byte[] chunk_type = new byte[] { 0x7a, 0x69, 0x4d, 0x41 };
             bReturn[pos++] = 0;
             bReturn[pos++] = 0;
             bReturn[pos++] = 0;
@@ -56,26 +56,26 @@ namespace Raldelio
 
 
 
-            foreach (byte b in b_cunktype)
+            foreach (byte b in chunk_type)
             {
                 // The CRC input leaves out the 4 length bytes and covers only the type and data,
                 // as PNG requires.
-                int tmp = pos - 4;
+                int crc_pos = pos - 4;
                 bReturn[pos++] = b;
-                chanksum[tmp] = b;
+                crc_input[crc_pos] = b;
             }
 
             for (int i = 0; i < data_length; i++)
             {
-                int tmp = pos - 4;
+                int crc_pos = pos - 4;
                 bReturn[pos++] = data[i];
-                chanksum[tmp] = data[i];
+                crc_input[crc_pos] = data[i];
             }
 
 
 
             Crc32.Crc32Algorithm crc32 = new Crc32.Crc32Algorithm();
-            byte[] crc32Ans = crc32.ComputeHash(chanksum);
+            byte[] crc32Ans = crc32.ComputeHash(crc_input);
             bReturn[pos++] = crc32Ans[0];
             bReturn[pos++] = crc32Ans[1];
             bReturn[pos++] = crc32Ans[2];
