@@ -52,8 +52,8 @@ namespace Raldelio
         /// <summary>
         /// Indexed [x, y, channel] with channels in B, G, R order, sized to the full card.
         /// </summary>
-        protected byte[,,] under_card_array = new byte[744, 1040, 3];
-        protected byte[,,] frame_card_array = new byte[744, 1040, 3];
+        protected byte[,,] under_card_array = new byte[CARD_WIDTH, CARD_HEIGHT, 3];
+        protected byte[,,] frame_card_array = new byte[CARD_WIDTH, CARD_HEIGHT, 3];
 
         protected int[] BaseColor = { 255, 255, 255 };
         protected int[] EdgeColor = new int[3];
