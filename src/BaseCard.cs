@@ -954,7 +954,7 @@ namespace Raldelio
             // the fill so the fill covers the inner half of the stroke and the border only shows
             // outside the glyphs.
             using Pen pen = new Pen(
-                    fp, (int)(size / edge))
+                    fp, size / edge)
             {
                 LineJoin = System.Drawing.Drawing2D.LineJoin.Round
             };
@@ -1048,7 +1048,7 @@ namespace Raldelio
             // Same outline rule as drawFuchiMojiCenter: stroke first, fill second, pen width size
             // / 5.
             using Pen pen = new Pen(
-                    fp, (int)(size / edge))
+                    fp, size / edge)
             {
                 LineJoin = System.Drawing.Drawing2D.LineJoin.Round
             };
