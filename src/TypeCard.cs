@@ -58,9 +58,9 @@ namespace Raldelio
         {
             base.setChunkData(data);
             //Id
-            byte[] idْbyte = this.intTo2Byte(this.id);
-            data[4] = idْbyte[0];
-            data[5] = idْbyte[1];
+            byte[] id_bytes = this.intTo2Byte(this.id);
+            data[4] = id_bytes[0];
+            data[5] = id_bytes[1];
             //isHook
             if(this.tags[0] != null)
             {
