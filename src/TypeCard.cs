@@ -152,8 +152,8 @@ namespace Raldelio
             int textfontsize = 20;
             int x1 = 65;
             int x2 = 679;
-            // The effect text starts at GazoX2, which is used here as a y value.
-            int y1 = GazoX2;
+            // The effect text starts 20 px below the top of the text area, at 672.
+            int y1 = TypeCard.TextAreaY + 10 + TypeCard.TextPaddingY1;
             int y2 = 950;
             this.drawMojiLeft(str,  x1, y1, x2, y2, "ＭＳ ゴシック", textfontsize);
         }
