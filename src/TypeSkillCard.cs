@@ -32,13 +32,13 @@ namespace Raldelio
 
         protected override void drawForm()
         {
-            this.drawFuchiMojiCenter(this.form, FormX1, 30, FormX2, 120, "ＭＳ ゴシック", 30);
+            this.drawFuchiMojiCenter(this.form, FormX1, FormY1, FormX2, FormY2, "ＭＳ ゴシック", 30);
         }
 
         protected override void drawText()
         {
-            this.drawFuchiMojiCenter("コスト", 40, 652, TypeSkillCard.SkillX, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
-            this.drawFuchiMojiCenter(this.skillcost.ToString(), TypeSkillCard.SkillX, 652, StatusX2, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
+            this.drawFuchiMojiCenter("コスト", 40, TypeCard.TextAreaY, TypeSkillCard.SkillX, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
+            this.drawFuchiMojiCenter(this.skillcost.ToString(), TypeSkillCard.SkillX, TypeCard.TextAreaY, StatusX2, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
             string str = this.effect;
             int textfontsize = 20;
             int x1 = 65;
@@ -52,7 +52,7 @@ namespace Raldelio
         {
             base.drawPartitionLine();
             this.drawHolizontalLineMyColor(TypeSkillCard.SkillY, 40, BaseCard.StatusX2, 6);
-            this.drawVerticalLineMyColor(TypeSkillCard.SkillX, 652, TypeSkillCard.SkillY, 6);
+            this.drawVerticalLineMyColor(TypeSkillCard.SkillX, TypeCard.TextAreaY, TypeSkillCard.SkillY, 6);
         }
         protected override void fillTextAreaRGB()
         {

@@ -115,8 +115,8 @@ namespace Raldelio
                 drawFuchiMojiCenter(cost_str, 40, TypeCard.TextAreaY, cost_x, cost_y_0, "ＭＳ ゴシック", 25);
                 drawFuchiMojiCenter(this.cost.ToString(), cost_x, TypeCard.TextAreaY, 372, cost_y_0, "ＭＳ ゴシック", 25);
 
-                drawFuchiMojiCenter(need_str, 372, 652, basepower_x, cost_y_0, "ＭＳ ゴシック", 25);
-                drawFuchiMojiCenter(this.base_power.ToString(), basepower_x, 652, BaseCard.StatusX2, cost_y_0, "ＭＳ ゴシック", 25);
+                drawFuchiMojiCenter(need_str, 372, TypeCard.TextAreaY, basepower_x, cost_y_0, "ＭＳ ゴシック", 25);
+                drawFuchiMojiCenter(this.base_power.ToString(), basepower_x, TypeCard.TextAreaY, BaseCard.StatusX2, cost_y_0, "ＭＳ ゴシック", 25);
 
                 string str = this.effect;
                 int effectx1 = 65;
@@ -154,7 +154,7 @@ namespace Raldelio
                 drawHolizontalLineMyColor(cost_y_0, 40, BaseCard.StatusX2, 6);
                 drawVerticalLineMyColor(cost_x, TypeCard.TextAreaY, cost_y_0, 6);
                 drawVerticalLineMyColor(372, TypeCard.TextAreaY, cost_y_0, 6);
-                drawVerticalLineMyColor(basepower_x, 652, cost_y_0, 6);
+                drawVerticalLineMyColor(basepower_x, TypeCard.TextAreaY, cost_y_0, 6);
             }
             else
             {
