@@ -549,7 +549,7 @@ namespace Raldelio
         /// </summary>
         public void drawTags()
         {
-            int x1 = 40;
+            int x1 = StatusX1;
             int x2 = 322;
             int x3 = 422;
             int x4 = StatusX2;
@@ -629,7 +629,7 @@ namespace Raldelio
             }
             if (skill_data.Id != 0)
             {
-                int fuchix1 = 40;
+                int fuchix1 = StatusX1;
                 int fuchix2 = StatusX2;
                 int y1 = Tag2Y;
                 int y2 = MoCard.SkillY;
@@ -655,7 +655,7 @@ namespace Raldelio
         public void drawAttackAndDefence()
         {
             int defencex = 372;
-            drawFuchiMojiCenter(MoCard.SKILL, 40,  Tag2Y, 194, MoCard.SkillY, "ＭＳ ゴシック", 25);
+            drawFuchiMojiCenter(MoCard.SKILL, StatusX1,  Tag2Y, 194, MoCard.SkillY, "ＭＳ ゴシック", 25);
             drawFuchiMojiCenter(MoCard.ATTACK, MoCard.AttackX, MoCard.SkillY, defencex, MoCard.AdY, "ＭＳ ゴシック", 30);
             drawFuchiMojiCenter(MoCard.DEFENCE, defencex, MoCard.SkillY, MoCard.DefenceX, MoCard.AdY, "ＭＳ ゴシック", 30);
         }
@@ -711,10 +711,10 @@ namespace Raldelio
         protected override void drawPartitionLine()
         {
             int defence_x = 372;
-            drawHolizontalLineMyColor(MoCard.Tag1Y, 40, BaseCard.StatusX2, 6);
-            drawHolizontalLineMyColor(MoCard.Tag2Y, 40, BaseCard.StatusX2, 6);
-            drawHolizontalLineMyColor(MoCard.SkillY, 40, BaseCard.StatusX2, 6);
-            drawHolizontalLineMyColor(MoCard.AdY, 40, BaseCard.StatusX2, 6);
+            drawHolizontalLineMyColor(MoCard.Tag1Y, BaseCard.StatusX1, BaseCard.StatusX2, 6);
+            drawHolizontalLineMyColor(MoCard.Tag2Y, BaseCard.StatusX1, BaseCard.StatusX2, 6);
+            drawHolizontalLineMyColor(MoCard.SkillY, BaseCard.StatusX1, BaseCard.StatusX2, 6);
+            drawHolizontalLineMyColor(MoCard.AdY, BaseCard.StatusX1, BaseCard.StatusX2, 6);
             drawHolizontalLine(MoCard.AdNumY0, MoCard.AttackX, MoCard.DefenceX, 3, this.TextColor[0], this.TextColor[1], this.TextColor[2]);
             drawHolizontalLine(MoCard.AdNumY1, MoCard.AttackX, MoCard.DefenceX, 3, this.TextColor[0], this.TextColor[1], this.TextColor[2]);
             drawHolizontalLine(MoCard.AdNumY2, MoCard.AttackX, MoCard.DefenceX, 3, this.TextColor[0], this.TextColor[1], this.TextColor[2]);

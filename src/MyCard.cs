@@ -122,7 +122,7 @@ namespace Raldelio
 
         public override void drawStrTags()
         {
-            int x1 = 40;
+            int x1 = StatusX1;
             int x2 = 372;
             int x3 = StatusX2;
             int height = 56;

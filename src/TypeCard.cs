@@ -101,7 +101,7 @@ namespace Raldelio
         }
         public virtual void drawStrTags()
         {
-            int x1 = 40;
+            int x1 = StatusX1;
             int x2 = 372;
             int x3 = StatusX2;
             int height = 56;

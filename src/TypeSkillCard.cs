@@ -37,7 +37,7 @@ namespace Raldelio
 
         protected override void drawText()
         {
-            this.drawFuchiMojiCenter("コスト", 40, TypeCard.TextAreaY, TypeSkillCard.SkillX, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
+            this.drawFuchiMojiCenter("コスト", StatusX1, TypeCard.TextAreaY, TypeSkillCard.SkillX, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
             this.drawFuchiMojiCenter(this.skillcost.ToString(), TypeSkillCard.SkillX, TypeCard.TextAreaY, StatusX2, TypeSkillCard.SkillY, "ＭＳ ゴシック", 40);
             string str = this.effect;
             int textfontsize = 20;
@@ -51,7 +51,7 @@ namespace Raldelio
         protected override void drawPartitionLine()
         {
             base.drawPartitionLine();
-            this.drawHolizontalLineMyColor(TypeSkillCard.SkillY, 40, BaseCard.StatusX2, 6);
+            this.drawHolizontalLineMyColor(TypeSkillCard.SkillY, BaseCard.StatusX1, BaseCard.StatusX2, 6);
             this.drawVerticalLineMyColor(TypeSkillCard.SkillX, TypeCard.TextAreaY, TypeSkillCard.SkillY, 6);
         }
         protected override void fillTextAreaRGB()

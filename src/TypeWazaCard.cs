@@ -112,7 +112,7 @@ namespace Raldelio
             // top at 652 to 702. The other types put power at 652 to 732 and cost at 732 to 782.
             if (this.mtype == 0)
             {
-                drawFuchiMojiCenter(cost_str, 40, TypeCard.TextAreaY, cost_x, cost_y_0, "ＭＳ ゴシック", 25);
+                drawFuchiMojiCenter(cost_str, BaseCard.StatusX1, TypeCard.TextAreaY, cost_x, cost_y_0, "ＭＳ ゴシック", 25);
                 drawFuchiMojiCenter(this.cost.ToString(), cost_x, TypeCard.TextAreaY, 372, cost_y_0, "ＭＳ ゴシック", 25);
 
                 drawFuchiMojiCenter(need_str, 372, TypeCard.TextAreaY, basepower_x, cost_y_0, "ＭＳ ゴシック", 25);
@@ -129,10 +129,10 @@ namespace Raldelio
             }
             else
             {
-                drawFuchiMojiCenter(power_str, 40, TypeCard.TextAreaY, iryoku_x, iryoku_y, "ＭＳ ゴシック", 40);
+                drawFuchiMojiCenter(power_str, BaseCard.StatusX1, TypeCard.TextAreaY, iryoku_x, iryoku_y, "ＭＳ ゴシック", 40);
                 drawFuchiMojiCenter(this.power.ToString(), iryoku_x, TypeCard.TextAreaY, BaseCard.StatusX2, iryoku_y, "ＭＳ ゴシック", 40);
 
-                drawFuchiMojiCenter(cost_str, 40, iryoku_y, cost_x, cost_y_1, "ＭＳ ゴシック", 25);
+                drawFuchiMojiCenter(cost_str, BaseCard.StatusX1, iryoku_y, cost_x, cost_y_1, "ＭＳ ゴシック", 25);
                 drawFuchiMojiCenter(this.cost.ToString(), cost_x, iryoku_y, 372, cost_y_1, "ＭＳ ゴシック", 25);
 
                 drawFuchiMojiCenter(need_str, 372, iryoku_y, basepower_x, cost_y_1, "ＭＳ ゴシック", 25);
@@ -151,17 +151,17 @@ namespace Raldelio
             base.drawPartitionLine();
             if (this.mtype == 0)
             {
-                drawHolizontalLineMyColor(cost_y_0, 40, BaseCard.StatusX2, 6);
+                drawHolizontalLineMyColor(cost_y_0, BaseCard.StatusX1, BaseCard.StatusX2, 6);
                 drawVerticalLineMyColor(cost_x, TypeCard.TextAreaY, cost_y_0, 6);
                 drawVerticalLineMyColor(372, TypeCard.TextAreaY, cost_y_0, 6);
                 drawVerticalLineMyColor(basepower_x, TypeCard.TextAreaY, cost_y_0, 6);
             }
             else
             {
-                drawHolizontalLineMyColor(iryoku_y, 40, BaseCard.StatusX2, 6);
+                drawHolizontalLineMyColor(iryoku_y, BaseCard.StatusX1, BaseCard.StatusX2, 6);
                 drawVerticalLineMyColor(iryoku_x, TypeCard.TextAreaY, iryoku_y, 6);
 
-                drawHolizontalLineMyColor(cost_y_1, 40, BaseCard.StatusX2, 6);
+                drawHolizontalLineMyColor(cost_y_1, BaseCard.StatusX1, BaseCard.StatusX2, 6);
                 drawVerticalLineMyColor(cost_x, iryoku_y, cost_y_1, 6);
                 drawVerticalLineMyColor(372, iryoku_y, cost_y_1, 6);
                 drawVerticalLineMyColor(basepower_x, iryoku_y, cost_y_1, 6);
