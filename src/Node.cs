@@ -397,142 +397,142 @@ namespace Raldelio
             {
                 foreach (var gt in this.getGroupTrees().Read())
                 {
-                    var cn = this.Clone();
-                    cn.setMyTree(gt);
+                    var clone_node = this.Clone();
+                    clone_node.setMyTree(gt);
 
                     // Links are searched for the node within each of its group trees, and each
                     // linked node's parents are added under the Alpha tag of the same side.
-                    foreach (var rnd in cn.getAlphaBetaFromDB(cn, TagTypes.AA))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.AA))
                     {
-                        this.nt_list.Insert(rnd, TagTypes.AA);
+                        this.nt_list.Insert(linked_node, TagTypes.AA);
 
-                        foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(km, TagTypes.AAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.AAlpha);
                         }
                     }
 
-                    foreach (var sml in cn.getAlphaBetaFromDB(cn, TagTypes.AB))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.AB))
                     {
-                        this.nt_list.Insert(sml, TagTypes.AB);
+                        this.nt_list.Insert(linked_node, TagTypes.AB);
 
-                        foreach (var psml in sml.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(psml, TagTypes.AAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.AAlpha);
                         }
 
-                        foreach (var runr in sml.getChildNodesForGroupTree().Read())
+                        foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(runr, TagTypes.ABeta);
+                            this.nt_list.Insert(child_node, TagTypes.ABeta);
                         }
                     }
 
-                    foreach (var rnd in cn.getAlphaBetaFromDB(cn, TagTypes.BA))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.BA))
                     {
-                        this.nt_list.Insert(rnd, TagTypes.BA);
+                        this.nt_list.Insert(linked_node, TagTypes.BA);
 
-                        foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(km, TagTypes.BAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.BAlpha);
                         }
                     }
 
-                    foreach (var sml in cn.getAlphaBetaFromDB(cn, TagTypes.BB))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.BB))
                     {
-                        this.nt_list.Insert(sml, TagTypes.BB);
+                        this.nt_list.Insert(linked_node, TagTypes.BB);
 
-                        foreach (var psml in sml.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(psml, TagTypes.BAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.BAlpha);
                         }
 
-                        foreach (var runr in sml.getChildNodesForGroupTree().Read())
+                        foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(runr, TagTypes.BBeta);
+                            this.nt_list.Insert(child_node, TagTypes.BBeta);
                         }
                     }
 
                     // Descendants of the node in this tree also have their links collected, all
                     // under Alpha tags whatever side the link is on.
-                    foreach (var sml in cn.searchChildNodesForGroupTree(true).Read())
+                    foreach (var descendant_node in clone_node.searchChildNodesForGroupTree(true).Read())
                     {
 
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.AA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.AA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.AlphaA);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.AB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.AB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.AlphaB);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.AlphaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.AlphaBeta);
                             }
                         }
 
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.BA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.BA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.AlphaA);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.BB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.BB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.AlphaB);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.AlphaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.AlphaBeta);
                             }
                         }
                     }
 
                     // Only B-side links of ancestors are collected, under Beta tags.
-                    foreach (var sml in cn.searchParentNodesForGroupTree(true).Read())
+                    foreach (var ancestor_node in clone_node.searchParentNodesForGroupTree(true).Read())
                     {
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.BA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(ancestor_node, TagTypes.BA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.BetaA);
+                            this.nt_list.Insert(linked_node, TagTypes.BetaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.BetaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.BetaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.BB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(ancestor_node, TagTypes.BB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.BetaB);
+                            this.nt_list.Insert(linked_node, TagTypes.BetaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.BetaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.BetaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.BetaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.BetaBeta);
 
                             }
                         }
