@@ -259,7 +259,6 @@ namespace Raldelio
             var cdb = new CardDataBase();
             foreach(var tr in trs.Read())
             {
-                var frl2 = new ForestList(false);
                 foreach(var fr_tr in tr.getForests().Read())
                 {
                     frl.CheckOfExistenceAndInsert(fr_tr);
@@ -579,12 +578,12 @@ namespace Raldelio
 
             var cdb = new CardDataBase();
 
-            foreach (var aa_node in cdb.SQL(Sql))
+            foreach (var link_row in cdb.SQL(Sql))
             {
                 // The linked node's tree is always built as a GroupTree, whatever the link table.
-                var n = GroupTree.CreateForId(aa_node[table[4]].ToString());
-                var r = Node.CreateForId(aa_node[table[3]].ToString(), n);
-                yield return r;
+                var group_tree = GroupTree.CreateForId(link_row[table[4]].ToString());
+                var linked_node = Node.CreateForId(link_row[table[3]].ToString(), group_tree);
+                yield return linked_node;
             }
 
             cdb.Close();
@@ -753,11 +752,11 @@ namespace Raldelio
             //それぞれのテーブルに書かれている、自身を指すID部分
             var checknode_id = check_node.Id.ToString();
             //地上
-            var groups = check_node.MyTree;
+            var check_tree = check_node.MyTree;
             //地上の国の子の木
-            var trees = groups.getChildTrees();
+            var trees = check_tree.getChildTrees();
             //先頭に自身を足して返すを続けることで、自身が「北家の誰々」で、且つ、「周王朝の」など、木が枝分かれしていても対応する。
-            trees.Unshift(groups);
+            trees.Unshift(check_tree);
             // Children are searched in the node's own tree and every child tree, with column 1 as
             // the start and column 2 as the result.
             foreach (var tree in trees.Read())
@@ -795,11 +794,11 @@ namespace Raldelio
         {
             var rtn = new SkillDataList();
 
-            var Id = this.Id.ToString();
+            var node_id = this.Id.ToString();
 
             // Only rows whose column 3 is 0 count as skills of this node.
             var Sql = "SELECT " + CardDataBase.SkillTagTable[1] + " FROM " + CardDataBase.SkillTagTable[0] +
-             " WHERE " + CardDataBase.SkillTagTable[2] + " = '" + Id + "'" +
+             " WHERE " + CardDataBase.SkillTagTable[2] + " = '" + node_id + "'" +
              " AND " + CardDataBase.SkillTagTable[3] + " = '0'";
 
             var cdb = new CardDataBase();
