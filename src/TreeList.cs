@@ -166,11 +166,11 @@ namespace Raldelio
         {
             // Matches by Id only, whatever the type or forest.
             bool is_check=false;
-            int tID=tree.Id;
+            int tree_id=tree.Id;
 
             foreach(Tree t in list)
             {
-                if(tID==t.Id)
+                if(tree_id==t.Id)
                 {
                     is_check=true;
                 }
@@ -202,14 +202,14 @@ namespace Raldelio
         public bool CheckOfExistenceAndType(Tree tree)
         {
             bool is_check=false;
-            int nId=tree.Id;
-            string nT=tree.DataType;
+            int tree_id=tree.Id;
+            string tree_type=tree.DataType;
 
             foreach(Tree t in list)
             {
                 // Both Id and DataType must match, so a group tree and a pedigree tree with the
                 // same id count as different.
-                if(nId==t.Id&&nT==t.DataType)
+                if(tree_id==t.Id&&tree_type==t.DataType)
                 {
                     is_check=true;
                 }
@@ -225,16 +225,16 @@ namespace Raldelio
         public bool CheckOfExistenceAndForest(Tree tree)
         {
             bool is_check=false;
-            int nId=tree.Id;
-            Forest nF=tree.MyForest;
+            int tree_id=tree.Id;
+            Forest tree_forest=tree.MyForest;
 
             foreach(Tree t in list)
             {
-                Forest tF=t.MyForest;
+                Forest t_forest=t.MyForest;
 
                 // Throws NullReferenceException if either tree has a null MyForest; trees made
                 // through CreateForId always have one.
-                if(nId==t.Id&&nF.Id==tF.Id)
+                if(tree_id==t.Id&&tree_forest.Id==t_forest.Id)
                 {
                     is_check=true;
                 }
