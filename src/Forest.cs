@@ -208,21 +208,21 @@ namespace Raldelio
         //産地の検索メソッド
         private ForestList getSearchForests(int search_num)
         {
-            // Breadth-first walk: one_forests holds the current frontier and return_forests every
+            // Breadth-first walk: next_forests holds the frontier to search and return_forests every
             // forest found.
             ForestList return_forests = new ForestList();
-            ForestList zero_forests = new ForestList();
-            ForestList one_forests = new ForestList();
+            ForestList current_forests = new ForestList();
+            ForestList next_forests = new ForestList();
 
             // The starting forest is only in the frontier, so it is not included in the result
             // unless reached again through a cycle.
-            one_forests.Insert(this);
-            while (one_forests.Count != 0)
+            next_forests.Insert(this);
+            while (next_forests.Count != 0)
             {
-                zero_forests = one_forests.Clone();
-                one_forests.Clear();
+                current_forests = next_forests.Clone();
+                next_forests.Clear();
 
-                foreach (Forest forest in zero_forests.Read())
+                foreach (Forest forest in current_forests.Read())
                 {
                     IEnumerable<Forest> search_forests;
                     if (search_num == 0)
@@ -235,7 +235,7 @@ namespace Raldelio
                         // Only newly found forests join the next frontier, so cycles in the link
                         // table end the loop.
                         if (return_forests.CheckOfExistenceAndInsert(index_forest))
-                            one_forests.CheckOfExistenceAndInsert(index_forest);
+                            next_forests.CheckOfExistenceAndInsert(index_forest);
                     }
                 }
             }
