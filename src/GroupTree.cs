@@ -94,11 +94,11 @@ namespace Raldelio
         protected override IEnumerable<Node> searchNodes()
         {
             var cdb = new CardDataBase();
-            var test_id = Id.ToString();
+            var tree_id = Id.ToString();
 
             // Nodes are found by this tree's id in column 1 of the tree-node table; each node gets
             // this tree as its own tree.
-            foreach (var tree_node in cdb.SimpleGetData(TreeNodeTable, 1, test_id))
+            foreach (var tree_node in cdb.SimpleGetData(TreeNodeTable, 1, tree_id))
             {
                 var n = Node.CreateForId(tree_node[TreeNodeTable[2]].ToString(), this);
                 yield return n;
