@@ -209,22 +209,22 @@ namespace Raldelio
                     //見終えた木に加える
                     old_t_list.Insert(tree);
 
-                    IEnumerable<Tree> en;
+                    IEnumerable<Tree> search_trees;
 
                     //繰り返す親子タイプが0なら親木
                     if(search_num==0)
                     {
-                        en = searchMyTypeParentTrees(tree);
+                        search_trees = searchMyTypeParentTrees(tree);
 
                     }
                     //繰り返す親子タイプが1なら子木
                     else
                     {
-                        en = searchMyTypeChildTrees(tree);
+                        search_trees = searchMyTypeChildTrees(tree);
                     }
 
                     //親の数だけくりかえす
-                    foreach(Tree t in en)
+                    foreach(Tree t in search_trees)
                     {
                         // t_list removes duplicates by Id alone, so the same id reached in two
                         // forests is kept only once.
