@@ -124,19 +124,19 @@ namespace Raldelio
             // kinds.
             var rtn = new TreeList();
 
-            foreach (var gts in this.getGroupTrees().Read())
+            foreach (var group_tree in this.getGroupTrees().Read())
             {
-                rtn.Add(gts);
+                rtn.Add(group_tree);
             }
 
-            foreach (var pts in this.getPedigreeTrees().Read())
+            foreach (var pedigree_tree in this.getPedigreeTrees().Read())
             {
-                rtn.Add(pts);
+                rtn.Add(pedigree_tree);
             }
 
-            foreach (var tts in this.getTransitionTrees().Read())
+            foreach (var transition_tree in this.getTransitionTrees().Read())
             {
-                rtn.Add(tts);
+                rtn.Add(transition_tree);
             }
 
             return rtn;
