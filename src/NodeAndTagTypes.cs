@@ -32,7 +32,7 @@ namespace Raldelio
         /// </summary>
         public void InsertTagType(TagType tagtype)
         {
-            if(this.CheckOfExistenceTrees(tagtype) == false)
+            if(this.CheckOfExistenceTagTypes(tagtype) == false)
             {
                 var length = this.tagtypes.Count;
                 var check_name = this.node.SortStr;
@@ -59,7 +59,7 @@ namespace Raldelio
         /// <summary>
         /// 既に存在しているかどうかを確認。重複(同id)があったら整列のために配置しない。
         /// </summary>
-        public bool CheckOfExistenceTrees(TagType tagtype)
+        public bool CheckOfExistenceTagTypes(TagType tagtype)
         {
             var rtn = false;
 
