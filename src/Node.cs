@@ -124,19 +124,19 @@ namespace Raldelio
             // kinds.
             var rtn = new TreeList();
 
-            foreach (var gts in this.getGroupTrees().Read())
+            foreach (var group_tree in this.getGroupTrees().Read())
             {
-                rtn.Add(gts);
+                rtn.Add(group_tree);
             }
 
-            foreach (var pts in this.getPedigreeTrees().Read())
+            foreach (var pedigree_tree in this.getPedigreeTrees().Read())
             {
-                rtn.Add(pts);
+                rtn.Add(pedigree_tree);
             }
 
-            foreach (var tts in this.getTransitionTrees().Read())
+            foreach (var transition_tree in this.getTransitionTrees().Read())
             {
-                rtn.Add(tts);
+                rtn.Add(transition_tree);
             }
 
             return rtn;
@@ -259,7 +259,6 @@ namespace Raldelio
             var cdb = new CardDataBase();
             foreach(var tr in trs.Read())
             {
-                var frl2 = new ForestList(false);
                 foreach(var fr_tr in tr.getForests().Read())
                 {
                     frl.CheckOfExistenceAndInsert(fr_tr);
@@ -397,142 +396,142 @@ namespace Raldelio
             {
                 foreach (var gt in this.getGroupTrees().Read())
                 {
-                    var cn = this.Clone();
-                    cn.setMyTree(gt);
+                    var clone_node = this.Clone();
+                    clone_node.setMyTree(gt);
 
                     // Links are searched for the node within each of its group trees, and each
                     // linked node's parents are added under the Alpha tag of the same side.
-                    foreach (var rnd in cn.getAlphaBetaFromDB(cn, TagTypes.AA))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.AA))
                     {
-                        this.nt_list.Insert(rnd, TagTypes.AA);
+                        this.nt_list.Insert(linked_node, TagTypes.AA);
 
-                        foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(km, TagTypes.AAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.AAlpha);
                         }
                     }
 
-                    foreach (var sml in cn.getAlphaBetaFromDB(cn, TagTypes.AB))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.AB))
                     {
-                        this.nt_list.Insert(sml, TagTypes.AB);
+                        this.nt_list.Insert(linked_node, TagTypes.AB);
 
-                        foreach (var psml in sml.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(psml, TagTypes.AAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.AAlpha);
                         }
 
-                        foreach (var runr in sml.getChildNodesForGroupTree().Read())
+                        foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(runr, TagTypes.ABeta);
+                            this.nt_list.Insert(child_node, TagTypes.ABeta);
                         }
                     }
 
-                    foreach (var rnd in cn.getAlphaBetaFromDB(cn, TagTypes.BA))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.BA))
                     {
-                        this.nt_list.Insert(rnd, TagTypes.BA);
+                        this.nt_list.Insert(linked_node, TagTypes.BA);
 
-                        foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(km, TagTypes.BAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.BAlpha);
                         }
                     }
 
-                    foreach (var sml in cn.getAlphaBetaFromDB(cn, TagTypes.BB))
+                    foreach (var linked_node in clone_node.getAlphaBetaFromDB(clone_node, TagTypes.BB))
                     {
-                        this.nt_list.Insert(sml, TagTypes.BB);
+                        this.nt_list.Insert(linked_node, TagTypes.BB);
 
-                        foreach (var psml in sml.getParentNodesForGroupTree().Read())
+                        foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(psml, TagTypes.BAlpha);
+                            this.nt_list.Insert(parent_node, TagTypes.BAlpha);
                         }
 
-                        foreach (var runr in sml.getChildNodesForGroupTree().Read())
+                        foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                         {
-                            this.nt_list.Insert(runr, TagTypes.BBeta);
+                            this.nt_list.Insert(child_node, TagTypes.BBeta);
                         }
                     }
 
                     // Descendants of the node in this tree also have their links collected, all
                     // under Alpha tags whatever side the link is on.
-                    foreach (var sml in cn.searchChildNodesForGroupTree(true).Read())
+                    foreach (var descendant_node in clone_node.searchChildNodesForGroupTree(true).Read())
                     {
 
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.AA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.AA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.AlphaA);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.AB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.AB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.AlphaB);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.AlphaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.AlphaBeta);
                             }
                         }
 
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.BA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.BA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.AlphaA);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.BB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(descendant_node, TagTypes.BB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.AlphaB);
+                            this.nt_list.Insert(linked_node, TagTypes.AlphaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.AlphaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.AlphaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.AlphaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.AlphaBeta);
                             }
                         }
                     }
 
                     // Only B-side links of ancestors are collected, under Beta tags.
-                    foreach (var sml in cn.searchParentNodesForGroupTree(true).Read())
+                    foreach (var ancestor_node in clone_node.searchParentNodesForGroupTree(true).Read())
                     {
-                        foreach (var rnd in cn.getAlphaBetaFromDB(sml, TagTypes.BA))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(ancestor_node, TagTypes.BA))
                         {
-                            this.nt_list.Insert(rnd, TagTypes.BetaA);
+                            this.nt_list.Insert(linked_node, TagTypes.BetaA);
 
-                            foreach (var km in rnd.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(km, TagTypes.BetaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.BetaAlpha);
                             }
                         }
 
-                        foreach (var sml2 in cn.getAlphaBetaFromDB(sml, TagTypes.BB))
+                        foreach (var linked_node in clone_node.getAlphaBetaFromDB(ancestor_node, TagTypes.BB))
                         {
-                            this.nt_list.Insert(sml2, TagTypes.BetaB);
+                            this.nt_list.Insert(linked_node, TagTypes.BetaB);
 
-                            foreach (var psml in sml2.getParentNodesForGroupTree().Read())
+                            foreach (var parent_node in linked_node.getParentNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(psml, TagTypes.BetaAlpha);
+                                this.nt_list.Insert(parent_node, TagTypes.BetaAlpha);
                             }
 
-                            foreach (var runr in sml2.getChildNodesForGroupTree().Read())
+                            foreach (var child_node in linked_node.getChildNodesForGroupTree().Read())
                             {
-                                this.nt_list.Insert(runr, TagTypes.BetaBeta);
+                                this.nt_list.Insert(child_node, TagTypes.BetaBeta);
 
                             }
                         }
@@ -579,12 +578,12 @@ namespace Raldelio
 
             var cdb = new CardDataBase();
 
-            foreach (var aa_node in cdb.SQL(Sql))
+            foreach (var link_row in cdb.SQL(Sql))
             {
                 // The linked node's tree is always built as a GroupTree, whatever the link table.
-                var n = GroupTree.CreateForId(aa_node[table[4]].ToString());
-                var r = Node.CreateForId(aa_node[table[3]].ToString(), n);
-                yield return r;
+                var group_tree = GroupTree.CreateForId(link_row[table[4]].ToString());
+                var linked_node = Node.CreateForId(link_row[table[3]].ToString(), group_tree);
+                yield return linked_node;
             }
 
             cdb.Close();
@@ -753,11 +752,11 @@ namespace Raldelio
             //それぞれのテーブルに書かれている、自身を指すID部分
             var checknode_id = check_node.Id.ToString();
             //地上
-            var groups = check_node.MyTree;
+            var check_tree = check_node.MyTree;
             //地上の国の子の木
-            var trees = groups.getChildTrees();
+            var trees = check_tree.getChildTrees();
             //先頭に自身を足して返すを続けることで、自身が「北家の誰々」で、且つ、「周王朝の」など、木が枝分かれしていても対応する。
-            trees.Unshift(groups);
+            trees.Unshift(check_tree);
             // Children are searched in the node's own tree and every child tree, with column 1 as
             // the start and column 2 as the result.
             foreach (var tree in trees.Read())
@@ -795,11 +794,11 @@ namespace Raldelio
         {
             var rtn = new SkillDataList();
 
-            var Id = this.Id.ToString();
+            var node_id = this.Id.ToString();
 
             // Only rows whose column 3 is 0 count as skills of this node.
             var Sql = "SELECT " + CardDataBase.SkillTagTable[1] + " FROM " + CardDataBase.SkillTagTable[0] +
-             " WHERE " + CardDataBase.SkillTagTable[2] + " = '" + Id + "'" +
+             " WHERE " + CardDataBase.SkillTagTable[2] + " = '" + node_id + "'" +
              " AND " + CardDataBase.SkillTagTable[3] + " = '0'";
 
             var cdb = new CardDataBase();
