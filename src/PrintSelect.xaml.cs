@@ -244,12 +244,12 @@ namespace Raldelio {
                     break;
                 }
                 const int padding = 10;
-                int once = padding + (i % 3 * card_movex);
-                int twice = padding + (i < 3 ? 0 :
+                int left_mm = padding + (i % 3 * card_movex);
+                int top_mm = padding + (i < 3 ? 0 :
                             i < 6 ? card_movey :
                             card_movey * 2);
                 using System.Drawing.Image img = System.Drawing.Image.FromFile(prints_list[i]);
-                e.Graphics.DrawImage(img, once, twice, card_width, card_height);
+                e.Graphics.DrawImage(img, left_mm, top_mm, card_width, card_height);
             }
             // With exactly nine left, the trim empties the list and this check ends the job
             // instead of emitting a blank page.
@@ -353,18 +353,18 @@ namespace Raldelio {
                             isNext = false;
                             break;
                         }
-                        int twice = (i < 3 ? 0 :
+                        int top_mm = (i < 3 ? 0 :
                                 i < 6 ? card_movey :
                                 card_movey * 2) + padding;
-                        int once = i % 3 * card_movex + padding;
+                        int left_mm = i % 3 * card_movex + padding;
                         // A new XGraphics is opened for each card; each one is disposed before the
                         // next is taken for the same page.
                         using (XGraphics gfx = XGraphics.FromPdfPage(page)) {
                             using (XImage img = XImage.FromFile(prints_list[i])) {
                                 XUnit width = MmsToPoints(card_width);
                                 XUnit height = MmsToPoints(card_height);
-                                XUnit y = MmsToPoints(twice);
-                                XUnit x = MmsToPoints(once);
+                                XUnit y = MmsToPoints(top_mm);
+                                XUnit x = MmsToPoints(left_mm);
                                 gfx.DrawImage(img, x, y, width, height);
                             }
                         }
@@ -384,8 +384,8 @@ namespace Raldelio {
             }
 
         }
-        private XUnit MmsToPoints(int point) {
-            return XUnit.FromMillimeter(point);
+        private XUnit MmsToPoints(int mm) {
+            return XUnit.FromMillimeter(mm);
         }
     }
 }
