@@ -14,13 +14,13 @@ namespace Raldelio {
         /// copies the value into the label, so a binding or style that sets the property directly
         /// shows it too.
         /// </summary>
-        public static readonly DependencyProperty MyTextProperty = DependencyProperty.Register(
+        public static readonly DependencyProperty BeltTextProperty = DependencyProperty.Register(
         nameof(BeltText), typeof(string), typeof(ColorBelt), new PropertyMetadata(string.Empty,
         (d, e) => ((ColorBelt)d).BeltName.Content = e.NewValue));
         public string BeltText {
-            get { return (string)GetValue(MyTextProperty); }
+            get { return (string)GetValue(BeltTextProperty); }
             set {
-                SetValue(MyTextProperty, value);
+                SetValue(BeltTextProperty, value);
                 BeltName.Content = value;
             }
         }
