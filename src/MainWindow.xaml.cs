@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Navigation;
-using Raldelio;
 
 
 namespace Raldelio
@@ -65,7 +64,7 @@ namespace Raldelio
             CommandBindings.Add(new CommandBinding(NavigationCommands.BrowseForward, DoNothing));
             // Sets a default for Brush1. Title.settingDefaultColor below runs after this, so it
             // can override it.
-            Application.Current.Resources["Brush1"] = new SolidColorBrush(System.Windows.Media.Colors.DarkSlateGray);
+            Application.Current.Resources["Brush1"] = new SolidColorBrush(Colors.DarkSlateGray);
             FileDialogController.ReadData();
             SettingProgramPage.Read();
             Raldelio.Title.settingDefaultColor();
@@ -73,7 +72,7 @@ namespace Raldelio
         }
 
         // 最大化ウインドウ状態でのドラッグ移動対策
-        private void SafeDragMoveCall(System.Windows.Input.MouseEventArgs e)
+        private void SafeDragMoveCall(MouseEventArgs e)
         {
             // While the window fills the work area, it must not be dragged off that position.
             if (MyTop.MaxWindow) return;
@@ -84,7 +83,7 @@ namespace Raldelio
             Task.Delay(100).ContinueWith(_ =>
             {
                 Dispatcher.BeginInvoke((Action)(() => {
-                    if (System.Windows.Input.Mouse.LeftButton == MouseButtonState.Pressed)
+                    if (Mouse.LeftButton == MouseButtonState.Pressed)
                     {
                         // DragMove blocks until the button is released, and the release is then
                         // not raised on its own. A synthetic MouseLeftButtonUp is sent afterwards
@@ -110,12 +109,12 @@ namespace Raldelio
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            Raldelio.Properties.Settings.Default.ColorSelect = Raldelio.Title.ColorSelect;
-            Raldelio.Properties.Settings.Default.ColorOpacity = Raldelio.Title.ColorToka;
-            Raldelio.Properties.Settings.Default.ColorTheme = Raldelio.Title.ColorThemeToInt;
-            Raldelio.Properties.Settings.Default.CustomColor1 = Raldelio.Title.getColor1Num();
-            Raldelio.Properties.Settings.Default.CustomColor2 = Raldelio.Title.getColor2Num();
-            Raldelio.Properties.Settings.Default.Save();
+            Properties.Settings.Default.ColorSelect = Raldelio.Title.ColorSelect;
+            Properties.Settings.Default.ColorOpacity = Raldelio.Title.ColorToka;
+            Properties.Settings.Default.ColorTheme = Raldelio.Title.ColorThemeToInt;
+            Properties.Settings.Default.CustomColor1 = Raldelio.Title.getColor1Num();
+            Properties.Settings.Default.CustomColor2 = Raldelio.Title.getColor2Num();
+            Properties.Settings.Default.Save();
             SettingProgramPage.Save();
             FileDialogController.SaveData();
         }
