@@ -439,9 +439,8 @@ namespace Raldelio
 
         public static void ChangeColor()
         {
-            int cnt = 0;
             // Wraps from black_num, the last index, back to 0.
-            color_select = color_select < black_num ? color_select + 1 : cnt;
+            color_select = color_select < black_num ? color_select + 1 : 0;
             changeResources();
         }
 
