@@ -36,7 +36,7 @@ namespace Raldelio
             }
             foreach (string favorite_path in favorite_paths)
             {
-                fd.AddFavoritePath(new string[] { favorite_path }); ;
+                fd.AddFavoritePath(new string[] { favorite_path });
             }
         }
 
@@ -72,9 +72,9 @@ namespace Raldelio
             fd.AddExtensions(extensions);
         }
 
-        public void AddUsualPath(params string[] path)
+        public void AddUsualPath(params string[] paths)
         {
-            fd.AddUsualPath(path);
+            fd.AddUsualPath(paths);
         }
 
         /// <summary>
