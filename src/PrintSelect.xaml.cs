@@ -291,7 +291,7 @@ namespace Raldelio {
 
             FileDialogController fc = new FileDialogController(FileDialogMode.SaveFile, "PDFを保存");
             fc.AddUsualPath(SpecialFolder.DesktopPath, SpecialFolder.DocmentsPath, SpecialFolder.PicturesPath);
-            fc.AddExtensions(("pdf","."+"pdf"));
+            fc.AddExtensions(("pdf",".pdf"));
             if (fc.SelectPath()) {
                 wait_pdf = true;
                 ProgBoder.Visibility = Visibility.Visible;

@@ -52,7 +52,7 @@ namespace Raldelio {
         private void Setting_DB(object sender, RoutedEventArgs e) {
             FileDialogController fc = new FileDialogController(FileDialogMode.OpenFile,"データベースを選ぶ");
             fc.AddUsualPath(SpecialFolder.DesktopPath, SpecialFolder.DocmentsPath);
-            fc.AddExtensions(("sqlite3", "."+"sqlite3"));
+            fc.AddExtensions(("sqlite3", ".sqlite3"));
             if (fc.SelectPath()) {
                 CardDataBase.DBPath = fc.SelectedPaths[0];
                 // The list is rebuilt right away so later pages use the newly chosen database.
@@ -105,7 +105,7 @@ namespace Raldelio {
         }
 
         private void ColorCombo_DropDownClosed(object sender, EventArgs e) {
-            Raldelio.Title.setColor(ColorCombo.SelectedItem !=null?ColorCombo.SelectedItem.ToString():$"");
+            Raldelio.Title.setColor(ColorCombo.SelectedItem !=null?ColorCombo.SelectedItem.ToString():"");
         }
 
         private void Color1Combo_DropDownClosed(object sender, EventArgs e) {
