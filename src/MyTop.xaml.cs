@@ -63,8 +63,8 @@ namespace Raldelio
                 CurrentTop = Application.Current.MainWindow.Top;
                 CurrentWidth = Application.Current.MainWindow.Width;
                 CurrentHeight = Application.Current.MainWindow.Height;
-                Application.Current.MainWindow.Width = System.Windows.SystemParameters.WorkArea.Width;
-                Application.Current.MainWindow.Height = System.Windows.SystemParameters.WorkArea.Height;
+                Application.Current.MainWindow.Width = SystemParameters.WorkArea.Width;
+                Application.Current.MainWindow.Height = SystemParameters.WorkArea.Height;
                 // The work area is placed at 0,0 here, which assumes it starts at the top left of
                 // the primary screen.
                 Application.Current.MainWindow.Left = 0;
