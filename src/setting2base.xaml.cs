@@ -105,7 +105,7 @@ namespace Raldelio
                     // The picture must cover the whole 744×1040 card. When it is smaller, the
                     // method returns before the stored picture, its size, the image control, the
                     // offsets and the flags change.
-                    if (bi.PixelWidth < 744 || bi.PixelHeight < 1040)
+                    if (bi.PixelWidth < BaseCard.CARD_WIDTH || bi.PixelHeight < BaseCard.CARD_HEIGHT)
                     {
                         SettingDialog.ShowMessageDialog("注意", "744×1040(pixel)より大きくなければいけません");
                         return;
@@ -303,7 +303,7 @@ namespace Raldelio
         /// </summary>
         private void Slide_Right(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_x + img_width) <= 744)
+            if ( (trimming_x + img_width) <= BaseCard.CARD_WIDTH)
             {
             }
             else
@@ -316,7 +316,7 @@ namespace Raldelio
 
         private void FrameSlide_Right(object sender, RoutedEventArgs e)
         {
-            if ((trimming_x2 + img_width2) <= 744)
+            if ((trimming_x2 + img_width2) <= BaseCard.CARD_WIDTH)
             {
             }
             else
@@ -329,7 +329,7 @@ namespace Raldelio
 
         private void Slide_Down(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_y + img_height) <= 1040)
+            if ( (trimming_y + img_height) <= BaseCard.CARD_HEIGHT)
             {
             }
             else
@@ -342,7 +342,7 @@ namespace Raldelio
 
         private void FrameSlide_Down(object sender, RoutedEventArgs e)
         {
-            if ((trimming_y2 + img_height2) <= 1040)
+            if ((trimming_y2 + img_height2) <= BaseCard.CARD_HEIGHT)
             {
             }
             else
@@ -361,7 +361,7 @@ namespace Raldelio
         {
             if (changed_flag && OpenImg != null)
             {
-                Bitmap card_base = new Bitmap(744, 1040);
+                Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
                 FillFrame(OpenImg, card_base, trimming_x, trimming_y);
                 bc.setUnderCard(card_base);
 
@@ -375,7 +375,7 @@ namespace Raldelio
         {
             if (changed_flag2 && OpenImg2 != null)
             {
-                Bitmap card_base = new Bitmap(744, 1040);
+                Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
                 FillFrame(OpenImg2, card_base, trimming_x2, trimming_y2);
 
                 bc.setFrameCard(card_base);
@@ -394,9 +394,6 @@ namespace Raldelio
             ImgBit?.Dispose();
             ImgBit = BitmapImageConvertionBitmap(bitmap_i);
 
-            int i_height = 1040;
-            int i_width = 744;
-
 
             //1ピクセル4バイト(RGBA)と決まっているので、1ピクセルずつデータを触ります
             System.Drawing.Imaging.BitmapData tobmpData = card_base.LockBits(new System.Drawing.Rectangle(0, 0, card_base.Width, card_base.Height),
@@ -409,9 +406,9 @@ namespace Raldelio
 
 
             // 全ピクセル捜査
-            for (int y = 0; y < i_height; y++)
+            for (int y = 0; y < BaseCard.CARD_HEIGHT; y++)
             {
-                for (int x = 0; x < i_width; x++)
+                for (int x = 0; x < BaseCard.CARD_WIDTH; x++)
                 {
                     // Card pixel (x, y) reads source pixel (x - tr_x, y - tr_y). With tr_x = -10,
                     // card x = 0 reads source x = 10.

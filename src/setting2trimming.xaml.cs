@@ -245,7 +245,7 @@ namespace Raldelio
       // exists.
       if (this.changed_flag && this.OpenImg != null)
       {
-        Bitmap card_base = new Bitmap(744, 1040);
+        Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
         this.FillFrame(card_base);
       }
     }
