@@ -178,16 +178,14 @@ namespace Raldelio
         private void CheckUnderCard(object sender, RoutedEventArgs e)
         {
             // The base picture is used only when its box is ticked and a picture has been opened.
-            bool a = Check_Box.IsChecked==true && open;
-            bc.UnderCheck = a;
+            bc.UnderCheck = Check_Box.IsChecked==true && open;
             ResetImage1();
             ResetImage2();
         }
 
         private void CheckFrame(object sender, RoutedEventArgs e)
         {
-            bool a = FrameCheck_Box.IsChecked == true && open2;
-            bc.FrameCheck = a;
+            bc.FrameCheck = FrameCheck_Box.IsChecked == true && open2;
             ResetImage1();
             ResetImage2();
         }
@@ -195,8 +193,7 @@ namespace Raldelio
         private void CheckUseTrimming(object sender, RoutedEventArgs e)
         {
             // The option is inverted, so a ticked box turns trimming off.
-            bool a = Check_Box2.IsChecked != true;
-            bc.UseTrimming = a;
+            bc.UseTrimming = Check_Box2.IsChecked != true;
             ResetImage1();
             ResetImage2();
 
@@ -204,8 +201,7 @@ namespace Raldelio
 
         private void CheckUseFrame(object sender, RoutedEventArgs e)
         {
-            bool a = Check_Box3.IsChecked != true;
-            bc.UseFrame = a;
+            bc.UseFrame = Check_Box3.IsChecked != true;
             ResetImage2();
         }
 
@@ -439,7 +435,7 @@ namespace Raldelio
         /// Converts a WPF image to a System.Drawing bitmap by encoding it as BMP in memory. The
         /// outer Bitmap copy keeps the result usable after the stream is disposed.
         /// </summary>
-        private System.Drawing.Bitmap BitmapImageConvertionBitmap(BitmapImage bitmapImage)
+        private Bitmap BitmapImageConvertionBitmap(BitmapImage bitmapImage)
         {
             // BitmapImageからBitmapを生成し返却
             using (MemoryStream stream = new MemoryStream())
@@ -448,8 +444,8 @@ namespace Raldelio
                 encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 encoder.Save(stream);
 
-                using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-                return new System.Drawing.Bitmap(bitmap);
+                using Bitmap bitmap = new Bitmap(stream);
+                return new Bitmap(bitmap);
             }
         }
 
