@@ -112,7 +112,7 @@ namespace Raldelio
     /// </summary>
     private Point current_point;
 
-    private List<System.Windows.Rect> stroks = new List<System.Windows.Rect>();
+    private List<Rect> stroks = new List<Rect>();
 
     /// <summary>
     /// 画像切り抜きのクラスのコンストラクタです。
@@ -432,7 +432,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bitmapImage));
         enc.Save(outStream);
-        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using Bitmap bitmap = new Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
@@ -757,7 +757,7 @@ namespace Raldelio
       
       // The full 600x400 area is painted first, so parts without strokes take the background
       // colour instead of staying transparent.
-      drawingContext.DrawRectangle(this.DrawArea.Background, null, new System.Windows.Rect(0, 0, 600, 400));
+      drawingContext.DrawRectangle(this.DrawArea.Background, null, new Rect(0, 0, 600, 400));
       drawingContext.DrawRectangle(this.DrawArea.Background, null, bounds);
       this.DrawArea.Strokes.Draw(drawingContext);
       drawingContext.Close();
@@ -772,7 +772,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bmp));
         enc.Save(outStream);
-        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using Bitmap bitmap = new Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
