@@ -285,7 +285,7 @@ namespace Raldelio
 
       // When the image lies wholly outside the frame, the width or height is zero or less, and the
       // whole area becomes black.
-      bool flag = frame_width > 0 && frame_height > 0;
+      bool has_visible_part = frame_width > 0 && frame_height > 0;
 
       // Both bitmaps are locked as 32bppPArgb, so each pixel is 4 bytes in B, G, R, A order, and
       // the offsets below step by 4.
@@ -296,7 +296,7 @@ namespace Raldelio
         for (int x = 0; x < 600; x++)
         {
           byte* base_color = (byte*)base_data.Scan0 + y * base_data.Stride + x * 4;
-          if (flag && y >= dst_y_start && x >= dst_x_start && (y < dst_y_start + frame_height) && (x < dst_x_start + frame_width))
+          if (has_visible_part && y >= dst_y_start && x >= dst_x_start && (y < dst_y_start + frame_height) && (x < dst_x_start + frame_width))
           {
             byte* color = (byte*)src_data.Scan0 + (y + original_y_start - dst_y_start) * src_data.Stride + (x + original_x_start - dst_x_start) * 4;
             *base_color = *color;
@@ -329,8 +329,7 @@ namespace Raldelio
       FileDialogController controller = new FileDialogController(FileDialogMode.OpenFile, "画像ファイルを選択");
       controller.AddUsualPath(new string[] { SpecialFolder.DesktopPath, SpecialFolder.PicturesPath });
       controller.AddExtensions(("png", ".png"), ("jpg", ".jpg"));
-      bool flag = controller.SelectPath();
-      if (flag)
+      if (controller.SelectPath())
       {
         string path = controller.SelectedPaths[0];
         // A file that cannot be opened puts back the image and path loaded before.
