@@ -81,7 +81,7 @@ namespace Raldelio
         /// so one body serves both. The stored picture, offsets and flags are only written when the
         /// file opens and is at least 744×1040.
         /// </summary>
-        private void OpenCard(ref BitmapImage bitmapimage, ref System.Windows.Controls.Image open_img, CheckBox checkbox,ref string fn,ref int height,ref int width,ref int trix,ref int triy ,ref bool cf, ref bool op)
+        private void OpenCard(ref BitmapImage bitmapimage, ref System.Windows.Controls.Image open_img, CheckBox checkbox,ref string fn,ref int height,ref int width,ref int trix,ref int triy ,ref bool changed, ref bool opened)
         {
             FileDialogController fdc = new FileDialogController(FileDialogMode.OpenFile, "画像ファイルを選択");
             fdc.AddUsualPath(SpecialFolder.DesktopPath, SpecialFolder.PicturesPath);
@@ -124,8 +124,8 @@ namespace Raldelio
                     Canvas.SetLeft(open_img, trix);
                     Canvas.SetTop(open_img, triy);
 
-                    cf = true;
-                    op = true;
+                    changed = true;
+                    opened = true;
                     if (checkbox.IsChecked != true)
                     {
                         checkbox.IsChecked = true;
