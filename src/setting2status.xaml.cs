@@ -292,8 +292,8 @@ namespace Raldelio
             //攻撃ポイント比較して色変え
             A1.Foreground = new SolidColorBrush(Colors.Red);
 
-            ComboBox[] a = new ComboBox[4] { A1, A2, A3, A4 };
-            ComboBox[] b = new ComboBox[4] { D1, D2, D3, D4 };
+            ComboBox[] combo_a = new ComboBox[4] { A1, A2, A3, A4 };
+            ComboBox[] combo_d = new ComboBox[4] { D1, D2, D3, D4 };
 
             // Stops at the third box because the fourth has nothing after it to compare against. A
             // box turns red if any later box holds a smaller value, so values must be
@@ -302,21 +302,21 @@ namespace Raldelio
             {
                 //前提としてブラックにしてからレッド表示
 
-                a[i].Foreground = new SolidColorBrush(Colors.Black);
+                combo_a[i].Foreground = new SolidColorBrush(Colors.Black);
 
-                if (a[i].SelectedValue != null)
+                if (combo_a[i].SelectedValue != null)
                 {
-                    BindingNumber Binda = (BindingNumber)a[i].SelectedValue;
+                    BindingNumber Binda = (BindingNumber)combo_a[i].SelectedValue;
 
                     // Empty later boxes are skipped, so a gap never marks a box red.
                     for (int j = i + 1; j < 4; j++)
                     {
-                       if(a[j].SelectedValue != null)
+                       if(combo_a[j].SelectedValue != null)
                         {
-                            BindingNumber Bindb = (BindingNumber)a[j].SelectedValue;
+                            BindingNumber Bindb = (BindingNumber)combo_a[j].SelectedValue;
                             if (Binda.Value > Bindb.Value)
                             {
-                                a[i].Foreground = new SolidColorBrush(Colors.Red);
+                                combo_a[i].Foreground = new SolidColorBrush(Colors.Red);
                                 break;
                             }
                         }
@@ -330,19 +330,19 @@ namespace Raldelio
             {
                 //前提としてブラックにしてからレッド表示
 
-                b[i].Foreground = new SolidColorBrush(Colors.Black);
-                if (b[i].SelectedValue != null)
+                combo_d[i].Foreground = new SolidColorBrush(Colors.Black);
+                if (combo_d[i].SelectedValue != null)
                 {
-                    BindingNumber Binda = (BindingNumber)b[i].SelectedValue;
+                    BindingNumber Binda = (BindingNumber)combo_d[i].SelectedValue;
 
                     for (int j = i + 1; j < 4; j++)
                     {
-                        if (b[j].SelectedValue != null)
+                        if (combo_d[j].SelectedValue != null)
                         {
-                            BindingNumber Bindb = (BindingNumber)b[j].SelectedValue;
+                            BindingNumber Bindb = (BindingNumber)combo_d[j].SelectedValue;
                             if (Binda.Value > Bindb.Value)
                             {
-                                b[i].Foreground = new SolidColorBrush(Colors.Red);
+                                combo_d[i].Foreground = new SolidColorBrush(Colors.Red);
                                 break;
                             }
                         }
