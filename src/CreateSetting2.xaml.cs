@@ -75,7 +75,7 @@ namespace Raldelio
             var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.YESNO, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
             md.WindowTitle = "確認";
             md.ContentText = "戻ると編集内容は初期化されます それでも戻りますか？";
-            md.OwnerWindow = System.Windows.Application.Current.MainWindow;
+            md.OwnerWindow = Application.Current.MainWindow;
             md.Relative = true;
             var result = md.ShowDialog();
             if (result == true && md.Result == DialogForWPF.WindowResult.RIGHT)
@@ -185,7 +185,7 @@ namespace Raldelio
                 var md = new DialogForWPF.MessageDialog(DialogForWPF.ButtonType.YESNO, Raldelio.Title.Color2, Raldelio.Title.Color1, Raldelio.Title.Opacity);
                 md.WindowTitle = "確認";
                 md.ContentText = "タイトル画面に戻りますか？";
-                md.OwnerWindow = System.Windows.Application.Current.MainWindow;
+                md.OwnerWindow = Application.Current.MainWindow;
                 md.Relative = true;
                 var result = md.ShowDialog();
                 if (result == true && md.Result == DialogForWPF.WindowResult.RIGHT)
