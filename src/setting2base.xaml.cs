@@ -81,7 +81,7 @@ namespace Raldelio
         /// so one body serves both. The stored picture, offsets and flags are only written when the
         /// file opens and is at least 744×1040.
         /// </summary>
-        private void OpenCard(ref BitmapImage bitmapimage, ref System.Windows.Controls.Image open_img, CheckBox checkbox,ref string fn,ref int height,ref int width,ref int trix,ref int triy ,ref bool cf, ref bool op)
+        private void OpenCard(ref BitmapImage bitmapimage, ref System.Windows.Controls.Image open_img, CheckBox checkbox,ref string fn,ref int height,ref int width,ref int trix,ref int triy ,ref bool changed, ref bool opened)
         {
             FileDialogController fdc = new FileDialogController(FileDialogMode.OpenFile, "画像ファイルを選択");
             fdc.AddUsualPath(SpecialFolder.DesktopPath, SpecialFolder.PicturesPath);
@@ -105,7 +105,7 @@ namespace Raldelio
                     // The picture must cover the whole 744×1040 card. When it is smaller, the
                     // method returns before the stored picture, its size, the image control, the
                     // offsets and the flags change.
-                    if (bi.PixelWidth < 744 || bi.PixelHeight < 1040)
+                    if (bi.PixelWidth < BaseCard.CARD_WIDTH || bi.PixelHeight < BaseCard.CARD_HEIGHT)
                     {
                         SettingDialog.ShowMessageDialog("注意", "744×1040(pixel)より大きくなければいけません");
                         return;
@@ -124,8 +124,8 @@ namespace Raldelio
                     Canvas.SetLeft(open_img, trix);
                     Canvas.SetTop(open_img, triy);
 
-                    cf = true;
-                    op = true;
+                    changed = true;
+                    opened = true;
                     if (checkbox.IsChecked != true)
                     {
                         checkbox.IsChecked = true;
@@ -178,16 +178,14 @@ namespace Raldelio
         private void CheckUnderCard(object sender, RoutedEventArgs e)
         {
             // The base picture is used only when its box is ticked and a picture has been opened.
-            bool a = Check_Box.IsChecked==true && open;
-            bc.UnderCheck = a;
+            bc.UnderCheck = Check_Box.IsChecked==true && open;
             ResetImage1();
             ResetImage2();
         }
 
         private void CheckFrame(object sender, RoutedEventArgs e)
         {
-            bool a = FrameCheck_Box.IsChecked == true && open2;
-            bc.FrameCheck = a;
+            bc.FrameCheck = FrameCheck_Box.IsChecked == true && open2;
             ResetImage1();
             ResetImage2();
         }
@@ -195,8 +193,7 @@ namespace Raldelio
         private void CheckUseTrimming(object sender, RoutedEventArgs e)
         {
             // The option is inverted, so a ticked box turns trimming off.
-            bool a = Check_Box2.IsChecked != true;
-            bc.UseTrimming = a;
+            bc.UseTrimming = Check_Box2.IsChecked != true;
             ResetImage1();
             ResetImage2();
 
@@ -204,8 +201,7 @@ namespace Raldelio
 
         private void CheckUseFrame(object sender, RoutedEventArgs e)
         {
-            bool a = Check_Box3.IsChecked != true;
-            bc.UseFrame = a;
+            bc.UseFrame = Check_Box3.IsChecked != true;
             ResetImage2();
         }
 
@@ -303,7 +299,7 @@ namespace Raldelio
         /// </summary>
         private void Slide_Right(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_x + img_width) <= 744)
+            if ( (trimming_x + img_width) <= BaseCard.CARD_WIDTH)
             {
             }
             else
@@ -316,7 +312,7 @@ namespace Raldelio
 
         private void FrameSlide_Right(object sender, RoutedEventArgs e)
         {
-            if ((trimming_x2 + img_width2) <= 744)
+            if ((trimming_x2 + img_width2) <= BaseCard.CARD_WIDTH)
             {
             }
             else
@@ -329,7 +325,7 @@ namespace Raldelio
 
         private void Slide_Down(object sender, RoutedEventArgs e)
         {
-            if ( (trimming_y + img_height) <= 1040)
+            if ( (trimming_y + img_height) <= BaseCard.CARD_HEIGHT)
             {
             }
             else
@@ -342,7 +338,7 @@ namespace Raldelio
 
         private void FrameSlide_Down(object sender, RoutedEventArgs e)
         {
-            if ((trimming_y2 + img_height2) <= 1040)
+            if ((trimming_y2 + img_height2) <= BaseCard.CARD_HEIGHT)
             {
             }
             else
@@ -361,7 +357,7 @@ namespace Raldelio
         {
             if (changed_flag && OpenImg != null)
             {
-                Bitmap card_base = new Bitmap(744, 1040);
+                Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
                 FillFrame(OpenImg, card_base, trimming_x, trimming_y);
                 bc.setUnderCard(card_base);
 
@@ -375,7 +371,7 @@ namespace Raldelio
         {
             if (changed_flag2 && OpenImg2 != null)
             {
-                Bitmap card_base = new Bitmap(744, 1040);
+                Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
                 FillFrame(OpenImg2, card_base, trimming_x2, trimming_y2);
 
                 bc.setFrameCard(card_base);
@@ -394,9 +390,6 @@ namespace Raldelio
             ImgBit?.Dispose();
             ImgBit = BitmapImageConvertionBitmap(bitmap_i);
 
-            int i_height = 1040;
-            int i_width = 744;
-
 
             //1ピクセル4バイト(RGBA)と決まっているので、1ピクセルずつデータを触ります
             System.Drawing.Imaging.BitmapData tobmpData = card_base.LockBits(new System.Drawing.Rectangle(0, 0, card_base.Width, card_base.Height),
@@ -409,9 +402,9 @@ namespace Raldelio
 
 
             // 全ピクセル捜査
-            for (int y = 0; y < i_height; y++)
+            for (int y = 0; y < BaseCard.CARD_HEIGHT; y++)
             {
-                for (int x = 0; x < i_width; x++)
+                for (int x = 0; x < BaseCard.CARD_WIDTH; x++)
                 {
                     // Card pixel (x, y) reads source pixel (x - tr_x, y - tr_y). With tr_x = -10,
                     // card x = 0 reads source x = 10.
@@ -442,7 +435,7 @@ namespace Raldelio
         /// Converts a WPF image to a System.Drawing bitmap by encoding it as BMP in memory. The
         /// outer Bitmap copy keeps the result usable after the stream is disposed.
         /// </summary>
-        private System.Drawing.Bitmap BitmapImageConvertionBitmap(BitmapImage bitmapImage)
+        private Bitmap BitmapImageConvertionBitmap(BitmapImage bitmapImage)
         {
             // BitmapImageからBitmapを生成し返却
             using (MemoryStream stream = new MemoryStream())
@@ -451,8 +444,8 @@ namespace Raldelio
                 encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 encoder.Save(stream);
 
-                using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-                return new System.Drawing.Bitmap(bitmap);
+                using Bitmap bitmap = new Bitmap(stream);
+                return new Bitmap(bitmap);
             }
         }
 

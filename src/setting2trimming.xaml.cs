@@ -112,7 +112,7 @@ namespace Raldelio
     /// </summary>
     private Point current_point;
 
-    private List<System.Windows.Rect> stroks = new List<System.Windows.Rect>();
+    private List<Rect> stroks = new List<Rect>();
 
     /// <summary>
     /// 画像切り抜きのクラスのコンストラクタです。
@@ -245,7 +245,7 @@ namespace Raldelio
       // exists.
       if (this.changed_flag && this.OpenImg != null)
       {
-        Bitmap card_base = new Bitmap(744, 1040);
+        Bitmap card_base = new Bitmap(BaseCard.CARD_WIDTH, BaseCard.CARD_HEIGHT);
         this.FillFrame(card_base);
       }
     }
@@ -285,7 +285,7 @@ namespace Raldelio
 
       // When the image lies wholly outside the frame, the width or height is zero or less, and the
       // whole area becomes black.
-      bool flag = frame_width > 0 && frame_height > 0;
+      bool has_visible_part = frame_width > 0 && frame_height > 0;
 
       // Both bitmaps are locked as 32bppPArgb, so each pixel is 4 bytes in B, G, R, A order, and
       // the offsets below step by 4.
@@ -296,7 +296,7 @@ namespace Raldelio
         for (int x = 0; x < 600; x++)
         {
           byte* base_color = (byte*)base_data.Scan0 + y * base_data.Stride + x * 4;
-          if (flag && y >= dst_y_start && x >= dst_x_start && (y < dst_y_start + frame_height) && (x < dst_x_start + frame_width))
+          if (has_visible_part && y >= dst_y_start && x >= dst_x_start && (y < dst_y_start + frame_height) && (x < dst_x_start + frame_width))
           {
             byte* color = (byte*)src_data.Scan0 + (y + original_y_start - dst_y_start) * src_data.Stride + (x + original_x_start - dst_x_start) * 4;
             *base_color = *color;
@@ -329,8 +329,7 @@ namespace Raldelio
       FileDialogController controller = new FileDialogController(FileDialogMode.OpenFile, "画像ファイルを選択");
       controller.AddUsualPath(new string[] { SpecialFolder.DesktopPath, SpecialFolder.PicturesPath });
       controller.AddExtensions(("png", ".png"), ("jpg", ".jpg"));
-      bool flag = controller.SelectPath();
-      if (flag)
+      if (controller.SelectPath())
       {
         string path = controller.SelectedPaths[0];
         // A file that cannot be opened puts back the image and path loaded before.
@@ -432,7 +431,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bitmapImage));
         enc.Save(outStream);
-        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using Bitmap bitmap = new Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
@@ -757,7 +756,7 @@ namespace Raldelio
       
       // The full 600x400 area is painted first, so parts without strokes take the background
       // colour instead of staying transparent.
-      drawingContext.DrawRectangle(this.DrawArea.Background, null, new System.Windows.Rect(0, 0, 600, 400));
+      drawingContext.DrawRectangle(this.DrawArea.Background, null, new Rect(0, 0, 600, 400));
       drawingContext.DrawRectangle(this.DrawArea.Background, null, bounds);
       this.DrawArea.Strokes.Draw(drawingContext);
       drawingContext.Close();
@@ -772,7 +771,7 @@ namespace Raldelio
         BmpBitmapEncoder enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bmp));
         enc.Save(outStream);
-        using System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
+        using Bitmap bitmap = new Bitmap(outStream);
         return new Bitmap(bitmap);
       }
     }
