@@ -294,9 +294,8 @@ namespace Raldelio
                     CardDataBase cdb3 = new CardDataBase();
                     foreach(SQLiteDataReader tag_rdr in cdb3.SQL(tag_str))
                     {
-                        var tr = (System.Data.Common.DbDataReader) tag_rdr;
-                        int tid = Convert.ToInt32(tr[tag_node_id]);
-                        int hook = Convert.ToInt32(tr[hook_node]);
+                        int tid = Convert.ToInt32(tag_rdr[tag_node_id]);
+                        int hook = Convert.ToInt32(tag_rdr[hook_node]);
                         bool h = false;
                         // Only a hook value of exactly 1 marks the tag as hooked. Any other
                         // integer, such as 0 or 2, is treated as not hooked.
@@ -367,12 +366,11 @@ namespace Raldelio
                     CardDataBase cdb3 = new CardDataBase();
                     foreach(SQLiteDataReader tag_rdr in cdb3.SQL(tag_str))
                     {
-                        var tr = (System.Data.Common.DbDataReader) tag_rdr;
-                        int hook = Convert.ToInt32(tr[CardDataBase.WazaTagTable[3]]);
+                        int hook = Convert.ToInt32(tag_rdr[CardDataBase.WazaTagTable[3]]);
                         bool h = false;
                         if(hook == 1) h = true;
 
-                        int tid = Convert.ToInt32(tr[CardDataBase.WazaTagTable[2]]);
+                        int tid = Convert.ToInt32(tag_rdr[CardDataBase.WazaTagTable[2]]);
                         add.Tags.Add(this.getTagFromDB(tid, h));
                     }
                     cdb3.Close();
@@ -428,9 +426,8 @@ namespace Raldelio
                     CardDataBase cdb3 = new CardDataBase();
                     foreach(SQLiteDataReader tag_rdr in cdb3.SQL(tag_str))
                     {
-                        var tr = (System.Data.Common.DbDataReader) tag_rdr;
-                        int tid = Convert.ToInt32(tr[CardDataBase.SkillTagTable[2]]);
-                        int hook = Convert.ToInt32(tr[CardDataBase.SkillTagTable[3]]);
+                        int tid = Convert.ToInt32(tag_rdr[CardDataBase.SkillTagTable[2]]);
+                        int hook = Convert.ToInt32(tag_rdr[CardDataBase.SkillTagTable[3]]);
                         bool h = false;
                         if(hook == 1) h = true;
 
