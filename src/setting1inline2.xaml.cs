@@ -196,16 +196,16 @@ namespace Raldelio
         /// </summary>
         private bool checkNodeStr(string str)
         {
-            string textketto = TextJoken.Text;
-            string textkettokana = toHiragana(textketto);
-            bool ketto = false;
+            string searchText = TextJoken.Text;
+            string searchTextKana = toHiragana(searchText);
+            bool matched = false;
 
             // Escape makes the input match literally; empty text matches every node.
-            if (Regex.IsMatch(str, Regex.Escape(textketto)) || Regex.IsMatch(str, Regex.Escape(textkettokana)))
+            if (Regex.IsMatch(str, Regex.Escape(searchText)) || Regex.IsMatch(str, Regex.Escape(searchTextKana)))
             {
-                ketto = true;
+                matched = true;
             }
-            return ketto;
+            return matched;
         }
 
         /// <summary>
