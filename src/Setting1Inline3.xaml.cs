@@ -122,7 +122,6 @@ namespace Raldelio
             ForestList forestlist = new ForestList(false);
 
             TagType tagtype = (TagType)tagtype_combo.SelectedItem;
-            int id = tagtype.Id;
             // 木林タグの場合
             if (TagTypes.NodeTree.CheckTagType(tagtype) || TagTypes.NodeForest.CheckTagType(tagtype))
             {
@@ -279,8 +278,7 @@ namespace Raldelio
                     supernode = (Node)basedata;
                     basedata.DisplayData();
                     super.Content = supernode.DisplayStr;
-                    NodeList nodelist = new NodeList(false);
-                    nodelist = supernode.getChildNodesForGroupTree();
+                    NodeList nodelist = supernode.getChildNodesForGroupTree();
                     Node node = createUnselectedNode();
                     nodelist.Unshift(node);
                     subcombo.ItemsSource = nodelist.Self;
